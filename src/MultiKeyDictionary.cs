@@ -1,0 +1,48 @@
+using System.Collections.Generic;
+
+public class MultiKeyDictionary<T1, T2, T3> : Dictionary<T1, Dictionary<T2, T3>>
+{
+    public MultiKeyDictionary() : base() { }
+
+    /// <summary>
+    /// Reading a missing outer key adds and returns an empty inner dictionary, so even a lookup
+    /// changes Count.
+    /// </summary>
+    public new Dictionary<T2, T3> this[T1 key]
+    {
+        get
+        {
+
+            if (!this.ContainsKey(key)) {
+              this.Add(key, new Dictionary<T2, T3>());
+            }
+
+            Dictionary<T2, T3> _newValue;
+
+            this.TryGetValue(key, out _newValue);
+
+            return _newValue;
+        }
+        
+    }
+
+    
+    /// <summary>
+    /// Checks both levels without adding entries, unlike the indexer.
+    /// </summary>
+    public bool ContainsKey(T1 key1, T2 key2)
+    {
+            Dictionary<T2, T3> _outer;
+
+            this.TryGetValue(key1, out _outer);
+
+            if (_outer == null)
+            {
+                return false;
+            }
+
+            return _outer.ContainsKey(key2);
+
+
+    }
+}

@@ -570,7 +570,7 @@ public class ConfigManager : MonoBehaviour
 	public Image bg;
 	JsonData jsonvale;
 
-	UIManager uiManager;
+	UIManager uiManager { get { return UIManager.instance; } set { } }
 
 
 	/// <summary>

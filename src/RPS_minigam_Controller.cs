@@ -216,8 +216,15 @@ public class RPS_minigam_Controller : MonoBehaviour {
         ResetBtn.SetActive(true);
     }
 
+    /// <summary>
+    /// Moves the balances paid this round into the player's gems and coins.
+    /// </summary>
     void saveCurrency()
     {
+        ConfigManager.instance.Gem += myGem;
+        ConfigManager.instance.Gold += myCoin;
+        myGem = 0;
+        myCoin = 0;
     }
     
     /// <summary>

@@ -1,0 +1,7 @@
+namespace Eldalio.GameState
+{
+    // Holds the namespace that PopupLevel imports.
+    internal class GameStateNamespace
+    {
+    }
+}

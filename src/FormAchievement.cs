@@ -1,0 +1,6 @@
+/// <summary>
+/// Achievement screen, opened over home.
+/// </summary>
+public class FormAchievement : FormBase
+{
+}

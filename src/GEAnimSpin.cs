@@ -1,0 +1,6 @@
+/// <summary>
+/// Move-in/out animation of the lucky wheel.
+/// </summary>
+public class GEAnimSpin : GEAnim
+{
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Holder of the enemies' voices.
+/// </summary>
+public class VoiceEnemy : MonoBehaviour
+{
+}

@@ -1,0 +1,65 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Starts the game as a new user on empty PlayerPrefs, through the host, as `dotnet run --project example` does.
+/// </summary>
+public abstract class GameTest : IDisposable
+{
+    readonly string prefs = Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid().ToString("N") + ".json");
+
+    protected GameTest()
+    {
+        Environment.SetEnvironmentVariable("GAME_PREFS", prefs);
+        Environment.SetEnvironmentVariable("GAME_LANGUAGE", null);
+        Launch();
+    }
+
+    /// <summary>
+    /// A (re)launch: everything in memory goes, the PlayerPrefs file stays.
+    /// </summary>
+    protected void Launch()
+    {
+        PlayerLoop.Reset();
+        foreach (Type t in new[] { typeof(DailyrewardData), typeof(AchievementData) })
+            t.GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        Host.Start();
+    }
+
+    /// <summary>
+    /// Runs host command lines; returns the output of the last one (null when it prints nothing).
+    /// </summary>
+    protected string Run(params string[] lines)
+    {
+        string output = null;
+        foreach (string line in lines) output = Host.Run(line);
+        return output;
+    }
+
+    protected string Show(string path)
+    {
+        return Host.Run("show " + path);
+    }
+
+    /// <summary>
+    /// The scene's component of that type (the active one first), as the host's commands find it.
+    /// </summary>
+    protected static T Get<T>() where T : Component
+    {
+        var all = PlayerLoop.FindAll<T>();
+        return all.FirstOrDefault(c => c.gameObject.activeInHierarchy) ?? all.FirstOrDefault();
+    }
+
+    public void Dispose()
+    {
+        Store.AppStore.SetPaidForTest(false);
+        PlayerLoop.Reset();
+        File.Delete(prefs);
+    }
+}

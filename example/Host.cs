@@ -56,13 +56,14 @@ public static class Host
     }
 
     /// <summary>
-    /// The component of that type in the loaded scene: an active one, else the first one.
+    /// The component of that type in the loaded scene ("Object/Type": on that object): an active one, else the first one.
     /// </summary>
     static Component Find(string typeName)
     {
-        Type t = SceneFill.TypeOf(typeName);
+        string[] n = typeName.Split('/');
+        Type t = SceneFill.TypeOf(n[n.Length - 1]);
         if (t == null || !typeof(Component).IsAssignableFrom(t)) throw new Exception("no type " + typeName);
-        Component[] all = PlayerLoop.FindAll<Component>().Where(t.IsInstanceOfType).ToArray();
+        Component[] all = PlayerLoop.FindAll<Component>().Where(x => t.IsInstanceOfType(x) && (n.Length == 1 || x.name == n[0])).ToArray();
         Component c = all.FirstOrDefault(x => x.gameObject.activeInHierarchy) ?? all.FirstOrDefault();
         if (c == null) throw new Exception("no " + typeName + " in the scene");
         return c;
@@ -99,13 +100,15 @@ public static class Host
     }
 
     /// <summary>
-    /// The value reached from the scene's component through fields, properties and list indices.
+    /// The value reached from the scene's component (or a static field, e.g. GUI.Labels) through fields, properties and list indices.
     /// </summary>
     static object Resolve(string path)
     {
         string[] p = path.Split('.');
-        object v = Find(p[0]);
-        for (int i = 1; i < p.Length; i++)
+        Type st = SceneFill.TypeOf(p[0]);
+        bool stat = st != null && !typeof(Component).IsAssignableFrom(st) && p.Length > 1 && st.GetField(p[1]) != null;
+        object v = stat ? st.GetField(p[1]).GetValue(null) : Find(p[0]);
+        for (int i = stat ? 2 : 1; i < p.Length; i++)
         {
             if (v == null || v is UnityEngine.Object && (UnityEngine.Object)v == null)
                 throw new Exception(string.Join(".", p, 0, i) + " is null");

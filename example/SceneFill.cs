@@ -33,7 +33,10 @@ public static class SceneFill
         + "FormCoins.obj_remove -,FormFreeCoins.obj_timeWatchVideo_coin -,FormFreeCoins.obj_timeWatchVideo_gem -,"
         + "FormBuySales.txt_NotCoins -,FormHome.btnSaleHeroes -,FormHome.popup_NotUnlock -,GameManager.loadingIAP -,"
         + "FormGiftReward.txt_Gift Animator,RewardSystem.txt_X2 Animator,FormEndGame.img_chugnnhan Animator,"
-        + "FormEndGame.img_chugnnhan -,FormEndGame.btn_VideoCoin -";
+        + "FormEndGame.img_chugnnhan -,FormEndGame.btn_VideoCoin -,RPS_minigam_Controller.PanelPlay -,"
+        + "RPS_minigam_Controller.notBetPopup -,RPS_minigam_Controller.ResetBtn -,RPS_minigam_Controller.doubleRewardText -,"
+        + "FormEndGame.img_Notify -,GameManager.formInfor -,GameManager.btn_SaleHeroes -,FormInfor.obj_NotEnoughMana -,"
+        + "EventAnimator.obj_Eff -,PlayerView.eff_khienbaove -,PlayerView.eff_TuSkill -,PlayerView.obj_Tutorial -";
 
     /// <summary>Asset arrays (sprites, clips) left empty hold this many nulls.</summary>
     const int AssetSlots = 16;
@@ -137,6 +140,15 @@ public static class SceneFill
         if (!prefab) Scenes.Setup(mb);
     }
 
+    /// <summary>A manager with a static handle to its instance: never made by the filler.</summary>
+    static bool Single(Type ft)
+    {
+        const BindingFlags F = BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
+        for (Type t = ft; t != null; t = t.BaseType)
+            if (t.GetFields(F).Any(f => f.FieldType == ft) || t.GetProperties(F).Any(p => p.PropertyType == ft)) return true;
+        return false;
+    }
+
     static bool Plain(Type t)
     {
         return t.IsClass && t.Assembly == game && t.IsDefined(typeof(SerializableAttribute)) && t.GetConstructor(Type.EmptyTypes) != null;
@@ -159,8 +171,8 @@ public static class SceneFill
     }
 
     /// <summary>
-    /// A reference for a field of type ft: the scene's instance of a game script if there is one, else a
-    /// new child of mb (forms and popups: of Root, hidden) with that component; null for assets.
+    /// A reference for a field of type ft: the scene's instance of a game script if there is one (none for
+    /// a manager), else a new child of mb (forms and popups: of Root, hidden) with that component; null for assets.
     /// </summary>
     static UnityEngine.Object Make(Type ft, string name, MonoBehaviour mb, bool element, Type extra)
     {
@@ -169,10 +181,10 @@ public static class SceneFill
         if (ft == typeof(CanvasGroup))
             return mb.GetComponent<CanvasGroup>() ?? mb.gameObject.AddComponent<CanvasGroup>();
         bool isGame = ft.Assembly == game;
-        if (isGame && !element && !prefab)
+        if (isGame && !element)
         {
-            Component old = PlayerLoop.FindAll<Component>().FirstOrDefault(c => c.GetType() == ft);
-            if (old != null) return old;
+            Component old = prefab ? null : PlayerLoop.FindAll<Component>().FirstOrDefault(c => c.GetType() == ft);
+            if (old != null || Single(ft)) return old;
         }
         if (ft != typeof(GameObject) && !typeof(Component).IsAssignableFrom(ft))
             return null;

@@ -40,6 +40,7 @@ public static partial class Scenes
     {
         Services();
         Obj("SetAspectRatio", null, typeof(SetAspectRatio));
+        Obj("TimerManager", null, typeof(TimerManager));
         Obj("SoundOnMenu", null, typeof(SoundOnMenu));
         Obj("FPSDisplay", null, typeof(FPSDisplay));
         Transform canvas = SceneFill.Root = Obj("Canvas", null, typeof(Canvas), typeof(UIManager)).transform;
@@ -49,11 +50,22 @@ public static partial class Scenes
         Obj("BetCoin", rps, typeof(RPS_minigame));
         Obj("BetGem", rps, typeof(RPS_minigame)).GetComponent<RPS_minigame>().TypeCurrency = RPS_minigame.typeCurrency.Gem;
         SceneFill.Fill();
+        FormLeaderBoard board = Obj("FormLeaderBoard", canvas, typeof(FormLeaderBoard)).GetComponent<FormLeaderBoard>();
+        board.animBottom = Obj("animBottom", board.transform, typeof(GeAnimBottom)).GetComponent<GeAnimBottom>();
+        board.gameObject.SetActive(false);
+        SceneFill.Fill();
     }
 
     static int[] Costs()
     {
         return Enumerable.Range(0, 20).Select(i => i * i * 1000).ToArray();
+    }
+
+    /// <summary>The tab a form opened from home puts on the tab bar; Back returns to home (1).</summary>
+    static void Tab(FormBase f, int id)
+    {
+        f.currentTabIndex = id;
+        f._selectedTabIndex = 1;
     }
 
     /// <summary>
@@ -68,6 +80,8 @@ public static partial class Scenes
                 u.formGiftDay.AddComponent<RewardSystem>();
                 u.obj_PageNews.AddComponent<PopupPaper>();
                 u.formluckyWheel.gameObject.AddComponent<LuckyWheel>();
+                u.animPnSetting.gameObject.AddComponent<SettingClip>();
+                u.animPnSetting.AddState("CloseSetting", 0.5f, "EndCloseSetting");
                 break;
             case FormCoins f:
                 f.lstGold = new[] { 1000, 3000, 6500, 14000, 30000, 65000, 140000, 300000 };
@@ -77,20 +91,38 @@ public static partial class Scenes
                 break;
             case FormShop f:
                 f.lstCostGoku = Costs();
+                Tab(f, 3);
+                break;
+            case FormVip f:
+                Tab(f, 6);
+                break;
+            case FormAchievement f:
+                Tab(f, 8);
+                break;
+            case FormLuckyWheel f:
+                Tab(f, 9);
                 break;
             case FormBuySales f:
                 f.lstCostGoku = Costs();
                 break;
             case FormHome f:
-                SceneFill.Kids(f.btn_Goku, I, null, null, null, null, null, null);
-                SceneFill.Kids(f.btn_Vegeta, I, null, null, null, null, null, null);
+                foreach (Image b in new[] { f.btn_Goku, f.btn_Vegeta })
+                    foreach (int k in new[] { 1, 3 })
+                        SceneFill.Kids(b, I, null, null, null, null, null, null).GetChild(k).gameObject.SetActive(false);
+                foreach (GameObject g in new[] { f.notifi_Vip, f.notifi_daily, f.notifi_archivement, f.pn_runSetting, f.img_FakeBack.gameObject })
+                    g.SetActive(false);
                 break;
             case FormTab f:
                 SceneFill.Kids(f.btnBack, null, null);
                 break;
             case FormDailyReward f:
+                Tab(f, 7);
                 for (int i = 0; i < 6; i++)
-                    SceneFill.Kids(SceneFill.Kids(Obj("item" + i, f.lstItems.transform).transform, null, I, T, I, T, null, null).GetChild(3), T, typeof(Button));
+                {
+                    Transform row = SceneFill.Kids(Obj("item" + i, f.lstItems.transform).transform, null, I, T, I, T, null, null);
+                    SceneFill.Kids(row.GetChild(3), T, typeof(Button));
+                    row.GetChild(5).gameObject.SetActive(false);
+                }
                 break;
             case PopupLevel p:
                 foreach (GameObject g in p.lst_frames_Boss) SceneFill.Kids(g.transform, I, null);
@@ -98,22 +130,50 @@ public static partial class Scenes
                 SceneFill.Kids(p.check_Booster1.transform, I);
                 SceneFill.Kids(p.check_Booster2.transform, I);
                 SceneFill.Kids(p.img_GiftFirstBonus, T);
+                foreach (Component c in p.lstImgReward.Skip(1).Concat(p.lstImgSetEnemy).Concat(p.lstImgEnemy2).Concat(p.lstImgEnemy4)
+                    .Concat(new Component[] { p.txt_X2, p.txt_Vs, p.txt_Tips, p.btnSale, p.obj_loading.transform }))
+                    c.gameObject.SetActive(false);
                 break;
             case ItemGift g:
                 int day = g.transform.GetSiblingIndex();
                 g.gold = 100 * (day + 1);
                 g.gem = day == 6 ? 10 : 0;
+                g.eff_.SetActive(false);
+                g.img_Gifted.SetActive(false);
+                break;
+            case RewardSystem r:
+                r.txt_X2.gameObject.SetActive(false);
                 break;
             case FormCapsules c:
                 foreach (LootBoxPlugin p in c.GetComponentsInChildren<LootBoxPlugin>(true)) p.onReward.AddListener(c.OnrewardCallBack);
                 c.pluginBox = c.obj_Capsules[0].GetComponent<LootBoxPlugin>();
+                c.obj_Capsules[1].SetActive(false);
                 break;
             case GameManager g:
                 g.lstCostGoku = Costs();
+                foreach (GameObject r in g.lstReward.Concat(g.lstBonus)) r.SetActive(false);
                 foreach (GameObject r in g.lstReward) SceneFill.Kids(r.transform, null, T);
                 g.lstBonus[1].AddComponent<Text>();
                 SceneFill.Kids(g.lstBonus[2].transform, I);
                 break;
+            case FormTitle t:
+                t.gameObject.AddComponent<Animator>().AddState("StartTitle", 2f, "EndStartAnim");
+                t.gameObject.AddComponent<AnimEvent>();
+                break;
         }
+    }
+}
+
+/// <summary>
+/// The end of the settings panel's "CloseSetting" clip: the panel and its backdrop are hidden and home can open it again.
+/// </summary>
+public class SettingClip : MonoBehaviour
+{
+    void EndCloseSetting()
+    {
+        FormHome home = UIManager.instance.formHome;
+        home.pn_runSetting.SetActive(false);
+        home.img_FakeBack.gameObject.SetActive(false);
+        home.isShowSetting = false;
     }
 }

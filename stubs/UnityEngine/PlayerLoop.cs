@@ -181,13 +181,13 @@ namespace UnityEngine
 
         public static void Quit()
         {
-            foreach (MonoBehaviour mb in Live()) Call(mb, "OnApplicationQuit");
+            foreach (MonoBehaviour mb in Live()) if (mb.awoken && mb.go.activeInHierarchy) Call(mb, "OnApplicationQuit");
             PlayerPrefs.Save();
         }
 
         public static void Pause(bool paused)
         {
-            foreach (MonoBehaviour mb in Live()) Call(mb, "OnApplicationPause", paused);
+            foreach (MonoBehaviour mb in Live()) if (mb.awoken && mb.go.activeInHierarchy) Call(mb, "OnApplicationPause", paused);
         }
 
         public static List<T> FindAll<T>()

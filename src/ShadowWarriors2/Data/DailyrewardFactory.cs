@@ -9,7 +9,7 @@ namespace ShadowWarriors2.Data
     /// </summary>
     public class DailyrewardFactory
     {
-        const string KEY = "daily_reward_list";
+        public const string KEY = "daily_reward_list";
 
         /// <summary>
         /// The saved list, or the default tasks when nothing is saved.

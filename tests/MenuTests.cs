@@ -1,0 +1,207 @@
+using System;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// J2-J4, J17, J22, J25: the title menu, news page, home and tab bar, Back, settings, the guide, dialogs, leaderboard.
+/// </summary>
+public class MenuTests : GameTest
+{
+    /// <summary>
+    /// A returning player (past the first Play) at home, the tab bar shown.
+    /// </summary>
+    void Home()
+    {
+        PlayerPrefs.SetInt("isFirst_LaunchGame", 1);
+        Launch();
+        Run("click FormMenu.OnClickPlay");
+    }
+
+    [Fact]
+    public void FirstPlayGoesStraightIntoStageOneThroughTheLoadingScene()
+    {
+        Assert.Equal("True", Show("FormMenu.m_btnPlay.gameObject"));
+        Assert.Equal("True", Show("FormMenu.m_imgLogo.gameObject"));
+        Run("click FormMenu.OnClickPlay");
+        Assert.Equal(1, PlayerPrefs.GetInt("isFirst_LaunchGame"));
+        Assert.Equal("False", Show("FormMenu.isOpened"));
+        Assert.Equal("False", Show("FormHome.isOpened"));
+        Assert.Equal("True", Show("PopupLevel.isOpened"));
+        Run("wait 4");
+        Assert.Equal("GamePlay", PlayerLoop.ActiveScene);
+    }
+
+    [Fact]
+    public void LoadingScreenCyclesItsDotsAndLoadsTheMenu()
+    {
+        Run("click FormMenu.OnClickPlay", "wait 4", "click FormEndGame.OnClickBackMenu", "wait 0.5");
+        Assert.Equal("LOADING", Show("FormLoadingGame.txt_Dot"));
+        Run("wait 0.5");
+        Assert.Equal("LOADING.", Show("FormLoadingGame.txt_Dot"));
+        Assert.Equal("GamePlay", PlayerLoop.ActiveScene);
+        Run("wait 0.1");
+        Assert.Equal("Menu", PlayerLoop.ActiveScene);
+        Assert.Equal("True", Show("FormStoryPlay.isOpened"));
+    }
+
+    [Fact]
+    public void LaterPlayOpensHomeAndTheTabBarWithTheSavedPurse()
+    {
+        ConfigManager.instance.Gold = 1500;
+        ConfigManager.instance.Gem = 25;
+        ConfigManager.instance.Beans = 3;
+        Home();
+        Assert.Equal("False", Show("FormMenu.isOpened"));
+        Assert.Equal("True", Show("FormHome.isOpened"));
+        Assert.Equal("True", Show("FormTab.isOpened"));
+        Assert.Equal("1,500", Show("FormTab.txt_coins"));
+        Assert.Equal("25", Show("FormTab.txt_Gems"));
+        Assert.Equal("3", Show("FormTab.txt_beans"));
+        Assert.Equal(new[] { 1, 0 }, new[] { Get<FormTab>().idTab, Get<FormTab>().tab_Prev });
+    }
+
+    [Fact]
+    public void NewsPageShowsOnTheFirstOpensInTheSystemLanguage()
+    {
+        Assert.Equal("True", Show("UIManager.obj_PageNews"));
+        Assert.Equal("What's new", Show("PopupPaper.txt_Caption"));
+        Environment.SetEnvironmentVariable("GAME_LANGUAGE", "Vietnamese");
+        Launch();
+        Assert.Equal("Có gì mới", Show("PopupPaper.txt_Caption"));
+        Assert.Equal("Tiếp", Show("PopupPaper.txtNext"));
+        Launch();
+        Assert.Equal("True", Show("UIManager.obj_PageNews"));
+        Launch();
+        Assert.Equal("False", Show("UIManager.obj_PageNews"));
+        Assert.Equal(3, PlayerPrefs.GetInt("page_news_ver3.1"));
+    }
+
+    [Fact]
+    public void HomeShowsBadgesOnlyForSomethingToClaimAndTheSelectedHero()
+    {
+        Home();
+        FormHome home = Get<FormHome>();
+        Assert.False(home.notifi_archivement.activeSelf || home.notifi_daily.activeSelf || home.notifi_Vip.activeSelf);
+        Assert.True(Array.TrueForAll(home.lst_ObjPack, p => p.activeSelf));
+        Assert.True(home.btn_Goku.transform.GetChild(1).gameObject.activeSelf && home.btn_Goku.transform.GetChild(3).gameObject.activeSelf);
+        Assert.False(home.btn_Vegeta.transform.GetChild(1).gameObject.activeSelf);
+
+        new AchievementFactory().SaveReveal(0, AchievementData.instance.lst);
+        ConfigManager.instance.CountMatch = 3;
+        ConfigManager.instance.Vip = 1;
+        ConfigManager.instance.BoughtPack2 = 1;
+        Launch();
+        Run("click FormMenu.OnClickPlay");
+        home = Get<FormHome>();
+        Assert.True(home.notifi_archivement.activeSelf && home.notifi_daily.activeSelf && home.notifi_Vip.activeSelf);
+        Assert.Equal(new[] { true, false, true }, Array.ConvertAll(home.lst_ObjPack, p => p.activeSelf));
+    }
+
+    [Fact]
+    public void BackFromEachScreenReturnsHomeAndFromHomeToTheTitle()
+    {
+        Home();
+        string[] screens = { "FormTab.OpenShop 0", "FormCoins", "FormShop.Open", "FormShop", "FormTab.OpenFreeCoin", "FormFreeCoins",
+            "FormVip.Open", "FormVip", "FormDailyReward.Open", "FormDailyReward", "FormAchievement.Open", "FormAchievement",
+            "FormLuckyWheel.Open", "FormLuckyWheel", "FormHome.QuickPlay", "FormStoryPlay" };
+        for (int i = 0; i < screens.Length; i += 2)
+        {
+            Run("click " + screens[i], "wait 1");
+            Assert.Equal(screens[i + 1] + " True", screens[i + 1] + " " + Show(screens[i + 1] + ".isOpened"));
+            Run("click FormTab.OnClickBack");
+            if (screens[i + 1] == "FormStoryPlay")
+            {
+                Assert.Equal("False", Show("PopupLevel.isOpened"));
+                Assert.Equal("True", Show("FormStoryPlay.isOpened"));
+                Run("click FormTab.OnClickBack");
+            }
+            Assert.Equal(screens[i + 1] + " False", screens[i + 1] + " " + Show(screens[i + 1] + ".isOpened"));
+            Assert.Equal("True", Show("FormHome.isOpened"));
+            Assert.Equal(1, Get<FormTab>().idTab);
+        }
+        Run("click FormTab.OnClickBack");
+        Assert.Equal("True", Show("FormMenu.isOpened"));
+        Assert.Equal("False", Show("FormHome.isOpened"));
+        Assert.Equal("False", Show("FormTab.isOpened"));
+    }
+
+    [Fact]
+    public void BackWithTheDailyGiftOpenOnlyHidesIt()
+    {
+        Home();
+        UIManager.instance.formGiftDay.SetActive(true);
+        Run("click FormTab.OnClickBack");
+        Assert.Equal("False", Show("UIManager.formGiftDay"));
+        Assert.Equal("True", Show("FormHome.isOpened"));
+    }
+
+    [Fact]
+    public void SettingsPanelOpensAndClosesAgain()
+    {
+        Home();
+        Run("click FormHome.OnSetting");
+        Assert.Equal("True", Show("FormHome.pn_runSetting"));
+        Run("click FormHome.OnSetting", "wait 1");
+        Assert.Equal("False", Show("FormHome.pn_runSetting"));
+        Run("click FormHome.OnSetting");
+        Assert.Equal("True", Show("FormHome.pn_runSetting"));
+    }
+
+    [Fact]
+    public void NotEnoughCoinsGuideLeadsToFreeCoinsOrTheShop()
+    {
+        Home();
+        Run("click FormHome.OpenBuySaleHeroes", "click FormBuySales.OnClickUnlock");
+        Assert.Equal("Not Enough Gold!", Show("FormGuide.txt_des"));
+        Run("click FormGuide.GoToFreeCoins");
+        Assert.Equal(new[] { "False", "False", "True" }, new[] { Show("FormGuide.isOpened"), Show("FormBuySales.isOpened"), Show("FormFreeCoins.isOpened") });
+        Run("wait 1", "click FormTab.OnClickBack", "click FormHome.OpenBuySaleHeroes", "click FormBuySales.OnClickUnlock", "click FormGuide.GoShop");
+        Assert.Equal(new[] { "False", "False", "True" }, new[] { Show("FormGuide.isOpened"), Show("FormBuySales.isOpened"), Show("FormCoins.isOpened") });
+        Assert.Equal(0, Get<FormCoins>().indexOpenTab);
+        Assert.Equal(500, ConfigManager.instance.Gold);
+    }
+
+    [Fact]
+    public void DialogsCloseAndHandTheAnswerOn()
+    {
+        Home();
+        PopupInfor popup = Get<FormShop>().popInfor;
+        bool? answer = null;
+        popup.onAnswer = yes => answer = yes;
+        foreach (string button in new[] { "OnClickYes", "OnClickNo", "OnClickOk" })
+        {
+            popup.Open();
+            Run("click PopupInfor." + button);
+            Assert.False(popup.isOpened || popup.gameObject.activeSelf);
+            Assert.Equal(button == "OnClickYes" ? true : button == "OnClickNo" ? false : null, answer);
+            answer = null;
+        }
+    }
+
+    [Fact]
+    public void SuccessMessageFollowsTheOpenForm()
+    {
+        Home();
+        ConfigManager.instance.Gold = 100000;
+        Run("click FormShop.Open", "click FormShop.OnClickBuy");
+        Assert.Equal("Congratulations!\n SSJ 3 has Unlocked", Show("FormShop.popInfor.txtInfor"));
+        Run("click PopupInfor.OnClickOk", "click FormTab.OnClickBack", "click FormTab.OpenShop 0");
+        PopupInfor popup = Get<FormCoins>().popInfor;
+        popup.isSuccess = true;
+        popup.Open();
+        Assert.Equal("Buy Gold Successfully!", popup.txtInfor.text);
+        popup.Close();
+        Assert.False(popup.isSuccess);
+    }
+
+    [Fact]
+    public void LeaderboardOpensWithItsAnimationAndClosesBackHome()
+    {
+        Home();
+        Run("click FormLeaderBoard.Open");
+        Assert.Equal("True", Show("FormLeaderBoard.animBottom.gameObject"));
+        Run("click FormLeaderBoard.CloseForm");
+        Assert.Equal("False", Show("FormLeaderBoard.isOpened"));
+        Assert.Equal("True", Show("FormHome.isOpened"));
+    }
+}

@@ -34,6 +34,7 @@ public class CC_Interface : MonoBehaviour
     public int[] lstDaysRemoveAds = { 7, 30, 90 };
 
     int productId = -1;
+    bool isPaid;
 
     const string KEY_TIME_REMOVE = "keytimeRemove";
 
@@ -89,30 +90,32 @@ public class CC_Interface : MonoBehaviour
     }
 
     /// <summary>
-    /// Asks the store for product id; paid grants it, unpaid only hides the purchasing overlay.
+    /// Asks the store for product id; its answer goes to PurchaseSuccsseCallBack and hides the
+    /// purchasing overlay.
     /// </summary>
     public void PurchaseItem(int id)
     {
         productId = id;
+        isPaid = false;
         AppStore.Purchase(id, paid =>
         {
-            if (paid)
-            {
-                PurchaseSuccsseCallBack();
-            }
-            else
-            {
-                HidePanelIAP();
-            }
+            isPaid = paid;
+            PurchaseSuccsseCallBack();
+            HidePanelIAP();
         });
     }
 
     /// <summary>
-    /// Grants the product of the last PurchaseItem: 0-7 coins, 8-13 beans, 14-21 gems, 22-25 no ads,
-    /// 26 double coin, 27-29 packs. Then hides the purchasing overlay.
+    /// Grants the product of the last PurchaseItem once the store has answered it paid: 0-7 coins,
+    /// 8-13 beans, 14-21 gems, 22-25 no ads, 26 double coin, 27-29 packs.
     /// </summary>
     public void PurchaseSuccsseCallBack()
     {
+        if (!isPaid)
+        {
+            return;
+        }
+        isPaid = false;
         ConfigManager config = ConfigManager.instance;
         if (productId <= 7)
         {
@@ -143,7 +146,6 @@ public class CC_Interface : MonoBehaviour
         {
             config.PurchaseSuccessPack(productId);
         }
-        HidePanelIAP();
     }
 
     /// <summary>
@@ -156,6 +158,7 @@ public class CC_Interface : MonoBehaviour
             foreach (int id in ids)
             {
                 productId = id;
+                isPaid = true;
                 PurchaseSuccsseCallBack();
             }
         });

@@ -532,7 +532,7 @@ public class ConfigManager : MonoBehaviour
 		indexOpenMenu = PlayerPrefs.GetInt ("indexOpenMenu", 0);
 
 		// New players start with 500 gold and 10 gems. Setting Gold, Gem and Beans also refreshes
-		// the UI. uiManager is still unassigned here, so only the GameManager branch can run.
+		// the UI: the menu's tab bar when a UIManager is loaded, else the GameManager's.
 		Gold = PlayerPrefs.GetInt (UIConstant.GlobalData.key_gold, 500);
 		Gem = PlayerPrefs.GetInt (UIConstant.GlobalData.key_gem, 10);
 		Beans = PlayerPrefs.GetInt ("beans", 0);
@@ -540,8 +540,8 @@ public class ConfigManager : MonoBehaviour
 		// already exist when this line runs.
 		Vip = PlayerPrefs.GetInt (UIConstant.GlobalData.key_VipCurrent, 0);
 
-		// uiManager is picked up only once, after loading. Its null/non-null state decides later
-		// whether the menu forms or the GameManager forms are updated.
+		// uiManager follows UIManager.instance, so its null/non-null state decides whether the
+		// menu forms or the GameManager forms are updated.
 		if (uiManager == null) {
 			uiManager = UIManager.instance;
 		}

@@ -50,6 +50,15 @@ public class ShopTests : GameTest
     }
 
     [Fact]
+    public void TheCheatPanelsFreePurchaseStillAsksTheStore()
+    {
+        Run("click FormCheat.BuyIAPFree", "click FormTab.OpenShop 0");
+        Assert.True(Press(() => Get<FormCoins>().BuyCoin(2)));
+        Run("click FormPackIAP.OnClickBuyPack", "wait 0.1");
+        Assert.Equal(new[] { 500, 10, 0 }, new[] { Config.Gold, Config.Gem, Config.Beans });
+    }
+
+    [Fact]
     public void PaidCoinsGemsAndBeansGrantTheirListAmounts()
     {
         Run("click FormTab.OpenShop 0");

@@ -33,6 +33,16 @@ public abstract class GameTest : IDisposable
     }
 
     /// <summary>
+    /// A returning player (past the first match) relaunches and presses Play: home and the tab bar open.
+    /// </summary>
+    protected void Home()
+    {
+        PlayerPrefs.SetInt("isFirst_LaunchGame", 1);
+        Launch();
+        Run("click FormMenu.OnClickPlay");
+    }
+
+    /// <summary>
     /// Runs host command lines; returns the output of the last one (null when it prints nothing).
     /// </summary>
     protected string Run(params string[] lines)

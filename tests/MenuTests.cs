@@ -7,16 +7,6 @@ using Xunit;
 /// </summary>
 public class MenuTests : GameTest
 {
-    /// <summary>
-    /// A returning player (past the first Play) at home, the tab bar shown.
-    /// </summary>
-    void Home()
-    {
-        PlayerPrefs.SetInt("isFirst_LaunchGame", 1);
-        Launch();
-        Run("click FormMenu.OnClickPlay");
-    }
-
     [Fact]
     public void FirstPlayGoesStraightIntoStageOneThroughTheLoadingScene()
     {
@@ -165,7 +155,7 @@ public class MenuTests : GameTest
     public void DialogsCloseAndHandTheAnswerOn()
     {
         Home();
-        PopupInfor popup = Get<FormShop>().popInfor;
+        PopupInfor popup = Get<FormCoins>().popInfor;
         bool? answer = null;
         popup.onAnswer = yes => answer = yes;
         foreach (string button in new[] { "OnClickYes", "OnClickNo", "OnClickOk" })
@@ -182,11 +172,13 @@ public class MenuTests : GameTest
     public void SuccessMessageFollowsTheOpenForm()
     {
         Home();
-        ConfigManager.instance.Gold = 100000;
-        Run("click FormShop.Open", "click FormShop.OnClickBuy");
-        Assert.Equal("Congratulations!\n SSJ 3 has Unlocked", Show("FormShop.popInfor.txtInfor"));
-        Run("click PopupInfor.OnClickOk", "click FormTab.OnClickBack", "click FormTab.OpenShop 0");
+        ConfigManager.instance.LvChar = 2;
         PopupInfor popup = Get<FormCoins>().popInfor;
+        Run("click FormShop.Open");
+        popup.isSuccess = true;
+        popup.Open();
+        Assert.Equal("Congratulations!\n SSJ 3 has Unlocked", popup.txtInfor.text);
+        Run("click PopupInfor.OnClickOk", "click FormTab.OnClickBack", "click FormTab.OpenShop 0");
         popup.isSuccess = true;
         popup.Open();
         Assert.Equal("Buy Gold Successfully!", popup.txtInfor.text);

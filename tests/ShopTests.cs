@@ -24,16 +24,6 @@ public class ShopTests : GameTest
         return shown && !UIManager.instance.obj_panelIAP.activeSelf;
     }
 
-    /// <summary>
-    /// A returning player (past the first match) at home, the tab bar shown.
-    /// </summary>
-    void Home()
-    {
-        PlayerPrefs.SetInt("isFirst_LaunchGame", 1);
-        Launch();
-        Run("click FormMenu.OnClickPlay");
-    }
-
     [Fact]
     public void UnpaidPurchasesHideTheOverlayAndGrantNothing()
     {

@@ -42,6 +42,7 @@ public static partial class Scenes
         pv.capsulecoll.size = new Vector2(1, 2);
         pv.skeletonAnimation = player.GetComponent<SkeletonAnimation>();
         pv.masklayer = 1 << MoveLayer;
+        pv.speed_Move = 5;
         foreach (string n in new[] { "coll_HandL", "coll_HandR", "coll_LegL", "collLegR" })
         {
             GameObject c = Fx(n, "player_melee");
@@ -82,7 +83,12 @@ public static partial class Scenes
         Type[] kinds = { typeof(ButtonAtkMelee), typeof(ButtonSingleSkill), typeof(ButtonMultiSkill), typeof(ButtonSpecialSkill1),
             typeof(ButtonSpecialSkill2), typeof(ButtonSkillFinal), typeof(ButtonTransform) };
         for (int i = 0; i < kinds.Length; i++)
-            ((ButtonSkillBase)Obj(kinds[i].Name, buttons, typeof(Button), typeof(Image), kinds[i]).GetComponent(kinds[i])).idSkill = i;
+        {
+            GameObject b = Obj(kinds[i].Name, buttons, typeof(Button), typeof(Image), kinds[i]);
+            ((ButtonSkillBase)b.GetComponent(kinds[i])).idSkill = i;
+            // screen pixels: a row along the bottom right, final and transform above its right end
+            ((RectTransform)b.transform).anchoredPosition = i < 5 ? new Vector2(760 + 110 * i, 70) : new Vector2(1200, 190 + 120 * (i - 5));
+        }
         SceneFill.Fill();
     }
 

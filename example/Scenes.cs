@@ -156,6 +156,10 @@ public static partial class Scenes
                 g.lstBonus[1].AddComponent<Text>();
                 SceneFill.Kids(g.lstBonus[2].transform, I);
                 break;
+            case FormStoryPlay f:
+                foreach (ButtonLevel[] path in new[] { f.lstBtnLevel, f.lstBtnLevelVegeta })
+                    for (int i = 0; i < path.Length; i++) path[i].GetComponent<RectTransform>().anchoredPosition = new Vector2(150 * i, 0);
+                break;
             case FormTitle t:
                 t.gameObject.AddComponent<Animator>().AddState("StartTitle", 2f, "EndStartAnim");
                 t.gameObject.AddComponent<AnimEvent>();

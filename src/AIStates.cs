@@ -36,7 +36,7 @@ public class AIStates : MonoBehaviour
             switch (countAttack++ % 3)
             {
                 case 0:
-                    actionSkill.ActionSkillBoss(enemy.idEnemy, 0, pos, 1f, 1, enemy);
+                    actionSkill.ActionSkillBoss(enemy.idEnemy, 0, pos, 2.5f, 1, enemy);
                     break;
                 case 1:
                     float x = gameView.thePlayer.transform.position.x;

@@ -18,7 +18,7 @@ public class HandlerPlayer : MonoBehaviour
     public float[] manaSkill = { 0, 10, 20, 30, 40, 60, 0 };
     public float[] timeSkill = { 0.4f, 0.5f, 0.8f, 1f, 1f, 1.5f, 1f };
     /// <summary>Seconds a single or multi shot lives when it hits nothing.</summary>
-    public float timeLifeShot = 1.5f;
+    public float timeLifeShot = 2.5f;
     int countMelee;
 
     /// <summary>

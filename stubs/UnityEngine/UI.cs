@@ -7,12 +7,23 @@ namespace UnityEngine.EventSystems
 {
     public abstract class UIBehaviour : MonoBehaviour { }
 
-    /// Always present; RaycastAll finds no UI hits, so the pointer is never over UI.
+    /// Always present; RaycastAll hits the active Graphics whose screen rect (position ± sizeDelta / 2) holds the point.
     public class EventSystem : UIBehaviour
     {
         static EventSystem cur;
         public static EventSystem current { get { return cur ?? (cur = new EventSystem()); } set { cur = value; } }
-        public void RaycastAll(PointerEventData eventData, List<RaycastResult> raycastResults) { raycastResults.Clear(); }
+        public void RaycastAll(PointerEventData eventData, List<RaycastResult> raycastResults)
+        {
+            raycastResults.Clear();
+            foreach (UI.Graphic g in PlayerLoop.FindAll<UI.Graphic>())
+            {
+                RectTransform r = g.transform as RectTransform;
+                if (r == null || !g.isActiveAndEnabled) continue;
+                Vector3 d = (Vector3)eventData.position - r.position, s = r.lossyScale;
+                if (Mathf.Abs(d.x) * 2 <= r.sizeDelta.x * Mathf.Abs(s.x) && Mathf.Abs(d.y) * 2 <= r.sizeDelta.y * Mathf.Abs(s.y))
+                    raycastResults.Add(new RaycastResult { gameObject = g.gameObject });
+            }
+        }
     }
 
     public class BaseEventData

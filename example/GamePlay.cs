@@ -62,7 +62,7 @@ public static partial class Scenes
         hm.count_BossWave2 = hm.count_BossWave3 = 1;
         hm.HealthWave1 = 500;
         hm.HealthWave2 = 800;
-        hm.HealthMax = hm.HealthWave3 = 1200;
+        hm.HealthWave3 = 1200;
         hm.ManaWave1 = 100;
         hm.ManaWave2 = 150;
         hm.ManaWave3 = 200;

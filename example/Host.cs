@@ -110,11 +110,17 @@ public static class Host
         object v = stat ? st.GetField(p[1]).GetValue(null) : Find(p[0]);
         for (int i = stat ? 2 : 1; i < p.Length; i++)
         {
-            if (v == null || v is UnityEngine.Object && (UnityEngine.Object)v == null)
+            if (Gone(v))
                 throw new Exception(string.Join(".", p, 0, i) + " is null");
             v = Member(v, p[i]);
         }
         return v;
+    }
+
+    /// <summary>Null, or a destroyed engine object.</summary>
+    static bool Gone(object v)
+    {
+        return v is UnityEngine.Object o ? o == null : v == null;
     }
 
     static object Member(object o, string name)
@@ -133,7 +139,7 @@ public static class Host
 
     static string Print(object v)
     {
-        if (v == null || v is UnityEngine.Object && (UnityEngine.Object)v == null) return "null";
+        if (Gone(v)) return "null";
         if (v is Text) return ((Text)v).text;
         if (v is InputField) return ((InputField)v).text;
         if (v is GameObject) return ((GameObject)v).activeInHierarchy.ToString();

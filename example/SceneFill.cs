@@ -36,15 +36,19 @@ public static class SceneFill
         + "FormEndGame.img_chugnnhan -,FormEndGame.btn_VideoCoin -,RPS_minigam_Controller.PanelPlay -,"
         + "RPS_minigam_Controller.notBetPopup -,RPS_minigam_Controller.ResetBtn -,RPS_minigam_Controller.doubleRewardText -,"
         + "FormEndGame.img_Notify -,GameManager.formInfor -,GameManager.btn_SaleHeroes -,FormInfor.obj_NotEnoughMana -,"
-        + "EventAnimator.obj_Eff -,PlayerView.eff_khienbaove -,PlayerView.eff_TuSkill -,PlayerView.obj_Tutorial -";
+        + "EventAnimator.obj_Eff -,PlayerView.eff_khienbaove -,PlayerView.eff_TuSkill -,PlayerView.obj_Tutorial -,"
+        + "FormHome.notifi_Vip -,FormHome.notifi_daily -,FormHome.notifi_archivement -,FormHome.pn_runSetting -,"
+        + "FormHome.img_FakeBack -,ItemGift.eff_ -,ItemGift.img_Gifted -,RewardSystem.txt_X2 -";
 
     /// <summary>Asset arrays (sprites, clips) left empty hold this many nulls.</summary>
     const int AssetSlots = 16;
 
     static readonly Assembly game = typeof(ConfigManager).Assembly;
     static readonly HashSet<MonoBehaviour> done = new HashSet<MonoBehaviour>();
-    static Dictionary<string, string[]> sizes;
-    static Dictionary<string, Type> types;
+    static readonly Dictionary<string, string[]> sizes = Sizes.Split(',').Select(s => s.Split(' ')).ToDictionary(s => s[0]);
+    static readonly string[][] extras = Extras.Split(',').Select(x => x.Split('.', ' ')).ToArray();
+    static readonly Dictionary<string, Type> types = game.GetTypes().Concat(typeof(GameObject).Assembly.GetTypes())
+        .Where(t => !t.IsGenericType).DistinctBy(t => t.Name).ToDictionary(t => t.Name);
     static bool prefab;
 
     /// <summary>
@@ -108,8 +112,6 @@ public static class SceneFill
 
     static void FillFields(MonoBehaviour mb)
     {
-        if (sizes == null)
-            sizes = Sizes.Split(',').Select(s => s.Split(' ')).ToDictionary(s => s[0]);
         for (Type t = mb.GetType(); t != null && t.Assembly != typeof(MonoBehaviour).Assembly; t = t.BaseType)
         {
             foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
@@ -130,7 +132,7 @@ public static class SceneFill
                     f.SetValue(mb, Activator.CreateInstance(ft));
             }
         }
-        foreach (string[] e in Extras.Split(',').Select(x => x.Split('.', ' ')).Where(x => x[0] == mb.GetType().Name))
+        foreach (string[] e in extras.Where(x => x[0] == mb.GetType().Name))
         {
             object o = mb.GetType().GetField(e[1]).GetValue(mb);
             GameObject go = o as GameObject ?? ((Component)o).gameObject;
@@ -198,12 +200,6 @@ public static class SceneFill
     /// <summary>A type of the game or of the stand-ins by its name.</summary>
     public static Type TypeOf(string name)
     {
-        if (types == null)
-        {
-            types = new Dictionary<string, Type>();
-            foreach (Type t in game.GetTypes().Concat(typeof(GameObject).Assembly.GetTypes()))
-                if (!t.IsGenericType && !types.ContainsKey(t.Name)) types[t.Name] = t;
-        }
         Type found;
         return types.TryGetValue(name, out found) ? found : null;
     }

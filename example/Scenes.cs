@@ -109,8 +109,6 @@ public static partial class Scenes
                 foreach (Image b in new[] { f.btn_Goku, f.btn_Vegeta })
                     foreach (int k in new[] { 1, 3 })
                         SceneFill.Kids(b, I, null, null, null, null, null, null).GetChild(k).gameObject.SetActive(false);
-                foreach (GameObject g in new[] { f.notifi_Vip, f.notifi_daily, f.notifi_archivement, f.pn_runSetting, f.img_FakeBack.gameObject })
-                    g.SetActive(false);
                 break;
             case FormTab f:
                 SceneFill.Kids(f.btnBack, null, null);
@@ -138,11 +136,6 @@ public static partial class Scenes
                 int day = g.transform.GetSiblingIndex();
                 g.gold = 100 * (day + 1);
                 g.gem = day == 6 ? 10 : 0;
-                g.eff_.SetActive(false);
-                g.img_Gifted.SetActive(false);
-                break;
-            case RewardSystem r:
-                r.txt_X2.gameObject.SetActive(false);
                 break;
             case FormCapsules c:
                 foreach (LootBoxPlugin p in c.GetComponentsInChildren<LootBoxPlugin>(true)) p.onReward.AddListener(c.OnrewardCallBack);

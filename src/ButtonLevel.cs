@@ -33,15 +33,16 @@ public class ButtonLevel : MonoBehaviour
     /// </summary>
     public void OnClick()
     {
+        if (!isUnlocked)
+        {
+            return;
+        }
         FormStoryPlay story = UIManager.instance.formStoryPlay;
         int id = Array.IndexOf(story.lstBtnLevel, this);
         if (id < 0)
         {
             id = Array.IndexOf(story.lstBtnLevelVegeta, this);
         }
-        if (isUnlocked)
-        {
-            story.LoadDataBossLevel(id);
-        }
+        story.LoadDataBossLevel(id);
     }
 }

@@ -9,7 +9,7 @@ public class ButtonSkillBase : MonoBehaviour
 {
     public int idSkill;
     public bool isActived = true;
-    protected Button btn;
+    Button btn;
 
     public virtual void Awake()
     {

@@ -5,14 +5,6 @@ using UnityEngine;
 /// </summary>
 public class FormDownload : FormBase
 {
-    public string linkDownload = "https://play.google.com/store/apps/developer?id=examplestudio";
-
-    public void OnClickDownload()
-    {
-        Application.OpenURL(linkDownload);
-        Close();
-    }
-
     public override void Close()
     {
         PlayerPrefs.SetInt("push", 1);

@@ -43,11 +43,6 @@ public class FormEndGame : FormBase
         }
     }
 
-    public void OnClickDaily()
-    {
-        GameManager.instance.formDaily.Open();
-    }
-
     /// <summary>
     /// Offers the next transformation at the sale price.
     /// </summary>

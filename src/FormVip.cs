@@ -1,4 +1,3 @@
-using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
@@ -17,20 +16,14 @@ public class FormVip : FormBase
     }
 
     /// <summary>
-    /// Levels 1 up to the current one are revealed; claims are read from "vip_claim_" + level.
-    /// isRender also writes the level label.
+    /// Levels 1 up to the current one are revealed, none claimed. isRender also writes the level label.
     /// </summary>
     public void LoadData(bool isRender)
     {
         vipPoint_Current = ConfigManager.instance.Vip;
         for (int i = 0; i < lst_VipClass.Length; i++)
         {
-            if (lst_VipClass[i] == null)
-            {
-                lst_VipClass[i] = new VipClass();
-            }
-            lst_VipClass[i].isRevealed = (i > 0 && i <= vipPoint_Current) ? 1 : 0;
-            lst_VipClass[i].isClaim = PlayerPrefs.GetInt("vip_claim_" + i, 0);
+            lst_VipClass[i] = new VipClass { isRevealed = i > 0 && i <= vipPoint_Current ? 1 : 0 };
         }
         if (isRender)
         {

@@ -48,7 +48,6 @@ public class GameView : MonoBehaviour
     void Awake()
     {
         instance = this;
-        cam = Camera.main;
     }
 
     void Update()

@@ -16,7 +16,7 @@ public class RandomByWeight : MonoBehaviour
         {
             return 5;
         }
-        int r = UnityEngine.Random.Range(0, total);
+        int r = Random.Range(0, total);
         for (int i = 0; i < weights.Length; i++)
         {
             if (r < weights[i])

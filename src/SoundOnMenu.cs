@@ -7,19 +7,14 @@ using UnityEngine;
 /// </summary>
 public class SoundOnMenu : Singleton<SoundOnMenu>
 {
+    public AudioSource audioSource;
     public AudioClip[] lstSoundUI;
-
-    AudioSource source;
 
     /// <summary>
     /// Plays the clip once while the sound setting is on.
     /// </summary>
     public void PlaySound(AudioClip clip)
     {
-        if (source == null)
-        {
-            source = gameObject.AddComponent<AudioSource>();
-        }
-        SoundManager.PlaySoundNew(source, clip);
+        SoundManager.PlaySoundNew(audioSource, clip);
     }
 }

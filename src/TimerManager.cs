@@ -14,9 +14,16 @@ public class TimerManager : MonoBehaviour
 
     const string KEY = "sale_time_end";
 
+    DateTime timeEnd = DateTime.MaxValue;
+
     void Awake()
     {
         current = this;
+        long end;
+        if (long.TryParse(PlayerPrefs.GetString(KEY, string.Empty), out end))
+        {
+            timeEnd = DateTime.FromBinary(end);
+        }
     }
 
     /// <summary>
@@ -24,16 +31,17 @@ public class TimerManager : MonoBehaviour
     /// </summary>
     public void ResetTime()
     {
-        PlayerPrefs.SetString(KEY, UnbiasedTime.Instance.Now().AddSeconds(timeSale).ToBinary().ToString());
+        timeEnd = UnbiasedTime.Instance.Now().AddSeconds(timeSale);
+        PlayerPrefs.SetString(KEY, timeEnd.ToBinary().ToString());
     }
 
     void Update()
     {
-        string end = PlayerPrefs.GetString(KEY, string.Empty);
-        if (end == string.Empty || DateTime.FromBinary(long.Parse(end)) > UnbiasedTime.Instance.Now())
+        if (timeEnd > UnbiasedTime.Instance.Now())
         {
             return;
         }
+        timeEnd = DateTime.MaxValue;
         PlayerPrefs.DeleteKey(KEY);
         string key = "sale_trans_goku_id_" + (ConfigManager.instance.LvChar + 1);
         if (PlayerPrefs.GetInt(key) == 1)

@@ -58,8 +58,6 @@ public class UIManager : MonoBehaviour
         {
             // The marker walks from the previous level to the current one, then its popup opens.
             formTab.Open();
-            formStoryPlay.currentTabIndex = 11;
-            formStoryPlay._selectedTabIndex = 1;
             OpenStoryMode();
             formStoryPlay.StartCoroutine("IEDeLayShowPopup");
             if (loader.isCheckShowRemove != 0)
@@ -128,8 +126,6 @@ public class UIManager : MonoBehaviour
     /// </summary>
     public void OpenLoadingScene()
     {
-        formStoryPlay.currentTabIndex = 11;
-        formStoryPlay._selectedTabIndex = 1;
         OpenStoryMode();
         formStoryPlay.LoadDataBossLevel(0);
         formStoryPlay.popupLevel.OnclickPlay();
@@ -147,13 +143,16 @@ public class UIManager : MonoBehaviour
             config.GetDataChar();
         }
         formHome.Close();
-        formStoryPlay.currentTabIndex = 11;
-        formStoryPlay._selectedTabIndex = 1;
         OpenStoryMode();
     }
 
+    /// <summary>
+    /// Opens the story map; Back returns to home (tab 1).
+    /// </summary>
     public void OpenStoryMode()
     {
+        formStoryPlay.currentTabIndex = 11;
+        formStoryPlay._selectedTabIndex = 1;
         formStoryPlay.Open();
     }
 

@@ -3,9 +3,11 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
+/// <summary>
+/// J8, J28, J33: the match's end, its result and rewards, the revive, keeping the level after a loss.
+/// </summary>
 public class EndOfMatchTests : GameTest
 {
-    static ConfigManager Config => ConfigManager.instance;
     static GameManager Game => GameManager.instance;
 
     /// <summary>
@@ -42,11 +44,6 @@ public class EndOfMatchTests : GameTest
     {
         Config.percent_RwGem = 100;
         Config.percent_RwBooster1 = Config.percent_RwBooster2 = Config.percent_RwCapsule1 = Config.percent_RwCapsule2 = Config.percent_RwNotthing = 0;
-    }
-
-    static string Label(GameObject row)
-    {
-        return row.transform.GetChild(1).GetComponent<UnityEngine.UI.Text>().text;
     }
 
     static void KillHero()
@@ -114,7 +111,7 @@ public class EndOfMatchTests : GameTest
         Run("wait 2");
         // The first win of hero 1 pays 1000 + 1000 and points to the heroes shop; level 0's first bonus is 100 gold.
         Assert.Equal("2,000", Show("FormEndGame.txt_GoldTotal"));
-        Assert.Equal("+2000", Label(Game.lstReward[0]));
+        Assert.Equal("+2000", Label(Game.lstReward[0].transform, 1));
         Assert.Equal("True", Show("FormTut.isOpened"));
         Assert.Equal(500 + 2000 + 100, Config.Gold);
         Assert.Equal(1, Config.LevelMax);
@@ -140,7 +137,7 @@ public class EndOfMatchTests : GameTest
         GemRoll();
         KillEnemies();
         Until(() => Get<FormEndGame>().isOpened);
-        Assert.Equal("1", Label(Game.lstReward[1]));
+        Assert.Equal("1", Label(Game.lstReward[1].transform, 1));
         Assert.Equal(10 + 1, Config.Gem);
         Assert.Equal("True", Show("GameManager.lstBonus.0"));
         BackToMap();
@@ -170,8 +167,8 @@ public class EndOfMatchTests : GameTest
     [Fact]
     public void WinningLevel7UnlocksHero2AndOpensThePackDownloadRateAndSalePrompts()
     {
-        PlayerPrefs.SetInt("isFirst_LaunchGame", 1);
-        Run("type FormCheat.ip_LevelGoku 6", "type FormCheat.ip_transGoku 2", "type FormCheat.ip_Coins 2700", "click FormCheat.OK", "click FormMenu.OnClickPlay", "wait 1", "click FormHome.QuickPlay", "wait 1");
+        Home(6, 2, 2700);
+        Run("click FormHome.QuickPlay", "wait 1");
         Config.CountMatch = 29;
         CC_Interface.Current.PushEnable = 1;
         Run("click PopupLevel.OnclickPlay");

@@ -43,6 +43,16 @@ public abstract class GameTest : IDisposable
     }
 
     /// <summary>
+    /// A returning player types LevelMax, hero tier and gold into the cheat panel (0 keeps the saved value) and presses Play.
+    /// </summary>
+    protected void Home(int levelMax, int tier = 0, int gold = 0)
+    {
+        PlayerPrefs.SetInt("isFirst_LaunchGame", 1);
+        Run("type FormCheat.ip_LevelGoku " + levelMax, "type FormCheat.ip_transGoku " + tier, "type FormCheat.ip_Coins " + gold,
+            "click FormCheat.OK", "click FormMenu.OnClickPlay", "wait 1");
+    }
+
+    /// <summary>
     /// Runs host command lines; returns the output of the last one (null when it prints nothing).
     /// </summary>
     protected string Run(params string[] lines)
@@ -64,6 +74,16 @@ public abstract class GameTest : IDisposable
     {
         var all = PlayerLoop.FindAll<T>();
         return all.FirstOrDefault(c => c.gameObject.activeInHierarchy) ?? all.FirstOrDefault();
+    }
+
+    protected static ConfigManager Config => ConfigManager.instance;
+
+    /// <summary>
+    /// The text on that child of c.
+    /// </summary>
+    protected static string Label(Component c, int child = 0)
+    {
+        return c.transform.GetChild(child).GetComponent<UnityEngine.UI.Text>().text;
     }
 
     public void Dispose()

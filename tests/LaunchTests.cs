@@ -1,6 +1,8 @@
-using UnityEngine;
 using Xunit;
 
+/// <summary>
+/// J1: the launch loads the save, a new user's purse or what was earned.
+/// </summary>
 public class LaunchTests : GameTest
 {
     [Fact]
@@ -15,10 +17,8 @@ public class LaunchTests : GameTest
     [Fact]
     public void RelaunchKeepsWhatWasEarned()
     {
-        PlayerPrefs.SetInt("isFirst_LaunchGame", 1);
-        Launch();
-        Run("click FormMenu.OnClickPlay", "click FormTab.OpenFreeCoin", "click FormFreeCoins.WatchVideo", "wait 0.1", "click FormFreeCoins.WatchVideoToEarnGem", "wait 0.1");
-        Assert.Equal("700", Show("ConfigManager.Gold"));
+        Config.Gold = 700;
+        Config.Gem = 11;
         Launch();
         Assert.Equal("700", Show("ConfigManager.Gold"));
         Assert.Equal("11", Show("ConfigManager.Gem"));

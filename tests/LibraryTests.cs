@@ -4,7 +4,10 @@ using SimpleSpritePacker;
 using UnityEngine;
 using Xunit;
 
-public class LibraryTests : GameTest
+/// <summary>
+/// J36 and J31's HP bar: the library and data API, no game launched.
+/// </summary>
+public class LibraryTests
 {
     [Fact]
     public void CypherShiftsWithinTheAlphabetAndKeepsTheRest()

@@ -10,17 +10,16 @@ public class MatchTests : GameTest
     GameView View { get { return Get<GameView>(); } }
 
     /// <summary>
-    /// Into a match: the first launch's Play (stage 1), or with levelMax > 0 the cheat panel's level and hero tier, then
-    /// home's quick play; waits until GameManager exists (its Start runs on the next frame).
+    /// Into a match: the first launch's Play (stage 1), or with levelMax > 0 home at that level and hero tier, then
+    /// quick play; waits until GameManager exists (its Start runs on the next frame).
     /// </summary>
     void Play(int levelMax = 0, int tier = 0, bool guide = false)
     {
         if (!guide) PlayerPrefs.SetInt("tutorial_trans", 1);
         if (levelMax > 0)
         {
-            PlayerPrefs.SetInt("isFirst_LaunchGame", 1);
-            Run("type FormCheat.ip_LevelGoku " + levelMax, "type FormCheat.ip_transGoku " + tier, "click FormCheat.OK",
-                "click FormMenu.OnClickPlay", "wait 1", "click FormHome.QuickPlay", "click PopupLevel.OnclickPlay");
+            Home(levelMax, tier);
+            Run("click FormHome.QuickPlay", "click PopupLevel.OnclickPlay");
         }
         else Run("click FormMenu.OnClickPlay");
         for (int i = 0; i < 300 && Get<GameManager>() == null; i++) Run("wait 0.02");
@@ -235,7 +234,7 @@ public class MatchTests : GameTest
         Drop("item_rgall");
         Assert.Equal(new[] { 1200f, 600f }, new[] { view.Health, view.Mana });
         Drop("item_rgcoin");
-        Assert.Equal(530, ConfigManager.instance.Gold);
+        Assert.Equal(530, Config.Gold);
         Assert.Equal("530", Show("GameManager.txt_Gold"));
 
         Run("wait 0.6");

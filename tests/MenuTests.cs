@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// J2-J4, J17, J22, J25: the title menu, news page, home and tab bar, Back, settings, the guide, dialogs, leaderboard.
+/// J2-J4, J17, J22, J23, J25: the title menu, news page, home and tab bar, Back, settings, the guide, dialogs, loading, leaderboard.
 /// </summary>
 public class MenuTests : GameTest
 {
@@ -35,11 +35,11 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void LaterPlayOpensHomeAndTheTabBarWithTheSavedPurse()
+    public void LaterPlayOpensHomeAndTheTabBarWithTheSavedPurseAndBadgesOnlyForSomethingToClaim()
     {
-        ConfigManager.instance.Gold = 1500;
-        ConfigManager.instance.Gem = 25;
-        ConfigManager.instance.Beans = 3;
+        Config.Gold = 1500;
+        Config.Gem = 25;
+        Config.Beans = 3;
         Home();
         Assert.Equal("False", Show("FormMenu.isOpened"));
         Assert.Equal("True", Show("FormHome.isOpened"));
@@ -48,6 +48,21 @@ public class MenuTests : GameTest
         Assert.Equal("25", Show("FormTab.txt_Gems"));
         Assert.Equal("3", Show("FormTab.txt_beans"));
         Assert.Equal(new[] { 1, 0 }, new[] { Get<FormTab>().idTab, Get<FormTab>().tab_Prev });
+        FormHome home = Get<FormHome>();
+        Assert.False(home.notifi_archivement.activeSelf || home.notifi_daily.activeSelf || home.notifi_Vip.activeSelf);
+        Assert.True(Array.TrueForAll(home.lst_ObjPack, p => p.activeSelf));
+        Assert.True(home.btn_Goku.transform.GetChild(1).gameObject.activeSelf && home.btn_Goku.transform.GetChild(3).gameObject.activeSelf);
+        Assert.False(home.btn_Vegeta.transform.GetChild(1).gameObject.activeSelf);
+
+        new AchievementFactory().SaveReveal(0, AchievementData.instance.lst);
+        Config.CountMatch = 3;
+        Config.Vip = 1;
+        Config.BoughtPack2 = 1;
+        Launch();
+        Run("click FormMenu.OnClickPlay");
+        home = Get<FormHome>();
+        Assert.True(home.notifi_archivement.activeSelf && home.notifi_daily.activeSelf && home.notifi_Vip.activeSelf);
+        Assert.Equal(new[] { true, false, true }, Array.ConvertAll(home.lst_ObjPack, p => p.activeSelf));
     }
 
     [Fact]
@@ -64,27 +79,6 @@ public class MenuTests : GameTest
         Launch();
         Assert.Equal("False", Show("UIManager.obj_PageNews"));
         Assert.Equal(3, PlayerPrefs.GetInt("page_news_ver3.1"));
-    }
-
-    [Fact]
-    public void HomeShowsBadgesOnlyForSomethingToClaimAndTheSelectedHero()
-    {
-        Home();
-        FormHome home = Get<FormHome>();
-        Assert.False(home.notifi_archivement.activeSelf || home.notifi_daily.activeSelf || home.notifi_Vip.activeSelf);
-        Assert.True(Array.TrueForAll(home.lst_ObjPack, p => p.activeSelf));
-        Assert.True(home.btn_Goku.transform.GetChild(1).gameObject.activeSelf && home.btn_Goku.transform.GetChild(3).gameObject.activeSelf);
-        Assert.False(home.btn_Vegeta.transform.GetChild(1).gameObject.activeSelf);
-
-        new AchievementFactory().SaveReveal(0, AchievementData.instance.lst);
-        ConfigManager.instance.CountMatch = 3;
-        ConfigManager.instance.Vip = 1;
-        ConfigManager.instance.BoughtPack2 = 1;
-        Launch();
-        Run("click FormMenu.OnClickPlay");
-        home = Get<FormHome>();
-        Assert.True(home.notifi_archivement.activeSelf && home.notifi_daily.activeSelf && home.notifi_Vip.activeSelf);
-        Assert.Equal(new[] { true, false, true }, Array.ConvertAll(home.lst_ObjPack, p => p.activeSelf));
     }
 
     [Fact]
@@ -148,7 +142,7 @@ public class MenuTests : GameTest
         Run("wait 1", "click FormTab.OnClickBack", "click FormHome.OpenBuySaleHeroes", "click FormBuySales.OnClickUnlock", "click FormGuide.GoShop");
         Assert.Equal(new[] { "False", "False", "True" }, new[] { Show("FormGuide.isOpened"), Show("FormBuySales.isOpened"), Show("FormCoins.isOpened") });
         Assert.Equal(0, Get<FormCoins>().indexOpenTab);
-        Assert.Equal(500, ConfigManager.instance.Gold);
+        Assert.Equal(500, Config.Gold);
     }
 
     [Fact]
@@ -172,7 +166,7 @@ public class MenuTests : GameTest
     public void SuccessMessageFollowsTheOpenForm()
     {
         Home();
-        ConfigManager.instance.LvChar = 2;
+        Config.LvChar = 2;
         PopupInfor popup = Get<FormCoins>().popInfor;
         Run("click FormShop.Open");
         popup.isSuccess = true;

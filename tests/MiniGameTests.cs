@@ -1,6 +1,9 @@
 using UnityEngine;
 using Xunit;
 
+/// <summary>
+/// J34, J35: the rock-paper-scissors mini-game, the FPS overlay.
+/// </summary>
 public class MiniGameTests : GameTest
 {
     /// <summary>Seeds the pick (seed 0: 3, seed 1: 1, seed 5: 2), then presses the choice.</summary>

@@ -8,11 +8,6 @@ using Xunit;
 /// </summary>
 public class ShopTests : GameTest
 {
-    static ConfigManager Config
-    {
-        get { return ConfigManager.instance; }
-    }
-
     /// <summary>
     /// A store button: true when the overlay shows at once and is hidden again by the store's answer.
     /// </summary>

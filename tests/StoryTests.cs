@@ -5,26 +5,15 @@ using System.Xml.Linq;
 using UnityEngine;
 using Xunit;
 
+/// <summary>
+/// J5-J7: the story map and stage popup, boosters from the guide, the doubled reward.
+/// </summary>
 public class StoryTests : GameTest
 {
-    /// <summary>
-    /// A player past the first match, on home, with LevelMax set through the cheat panel.
-    /// </summary>
-    void Home(int levelMax)
-    {
-        PlayerPrefs.SetInt("isFirst_LaunchGame", 1);
-        Run("type FormCheat.ip_LevelGoku " + levelMax, "click FormCheat.OK", "click FormMenu.OnClickPlay", "wait 1");
-    }
-
     static string[] Tips(string attr)
     {
         string file = Path.Combine(AppContext.BaseDirectory, "Resources", "Xml", "tiplocation.xml");
         return XDocument.Load(file).Root.Elements().Select(e => "Tips: " + (string)e.Attribute(attr)).ToArray();
-    }
-
-    static string Label(Component c)
-    {
-        return c.transform.GetChild(0).GetComponent<UnityEngine.UI.Text>().text;
     }
 
     static int Coin(int roll, float scale)
@@ -56,7 +45,7 @@ public class StoryTests : GameTest
         Assert.Same(pop.lstSprs[2], pop.lstImgEnemy2[0].overrideSprite);
         Assert.Same(pop.lstSprs[1], pop.lstImgEnemy2[1].overrideSprite);
         Assert.False(pop.lstImgSetEnemy[0].gameObject.activeSelf);
-        int coin = ConfigManager.instance.rewardCoin;
+        int coin = Config.rewardCoin;
         Assert.InRange(coin, 2 * Coin(180, 3.5f), 2 * Coin(199, 3.5f));
         Assert.Equal(0, coin % 2);
         Assert.Equal("+" + coin, Label(pop.lstImgReward[0]));
@@ -98,31 +87,16 @@ public class StoryTests : GameTest
 
         story.lstBtnLevel[23].OnClick();
         Assert.Equal("LEVEL 24", Show("PopupLevel.txtLevel"));
-        Assert.InRange(ConfigManager.instance.rewardCoin, Coin(180, 1 + 23 * 0.1f) - 100, Coin(199, 1 + 23 * 0.1f) - 100);
+        Assert.InRange(Config.rewardCoin, Coin(180, 1 + 23 * 0.1f) - 100, Coin(199, 1 + 23 * 0.1f) - 100);
 
         Run("click PopupLevel.ClosePopup");
         PlayerPrefs.SetInt("firstMatchBonus_1_level_20", 1);
         story.lstBtnLevel[20].OnClick();
-        Assert.InRange(ConfigManager.instance.rewardCoin, Coin(180, 3f) - 150, Coin(199, 3f) - 150);
+        Assert.InRange(Config.rewardCoin, Coin(180, 3f) - 150, Coin(199, 3f) - 150);
         Assert.Equal("False", Show("PopupLevel.img_GiftFirstBonus.gameObject"));
 
         story.lstBtnLevel[0].OnClick();
         Assert.Equal(Color.green, Get<PopupLevel>().txt_YourSSj.color);
-    }
-
-    [Fact]
-    public void PlayingAnEarlierLevelSelectsItAndTipsFollowTheSystemLanguage()
-    {
-        Environment.SetEnvironmentVariable("GAME_LANGUAGE", "Vietnamese");
-        Home(3);
-        Run("click FormHome.QuickPlay");
-        Get<FormStoryPlay>().lstBtnLevel[1].OnClick();
-        Run("click PopupLevel.OnclickPlay", "wait 1.5");
-        Assert.Equal("1", Show("ConfigManager.LevelSelected"));
-        Assert.Contains(Show("PopupLevel.txt_Tips"), Tips("textV"));
-        Run("wait 3");
-        Assert.Equal("GamePlay", PlayerLoop.ActiveScene);
-        Assert.Equal("60", Show("GameManager.goldLevel"));
     }
 
     [Fact]

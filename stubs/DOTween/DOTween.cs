@@ -90,14 +90,10 @@ namespace DG.Tweening
 
     public static class ShortcutExtensions
     {
-        public static Tweener DOMove(this Transform target, Vector3 endValue, float duration, bool snapping = false)
+        public static Tweener DOMove(this Transform target, Vector3 endValue, float duration)
         {
             Vector3 from = default(Vector3);
-            return new Tweener(target, duration, () => from = target.position, (e, r) =>
-            {
-                Vector3 p = Vector3.Lerp(from, endValue, e);
-                target.position = snapping ? new Vector3((float)Math.Round(p.x), (float)Math.Round(p.y), (float)Math.Round(p.z)) : p;
-            });
+            return new Tweener(target, duration, () => from = target.position, (e, r) => target.position = Vector3.Lerp(from, endValue, e));
         }
 
         public static Tweener DOScale(this Transform target, float endValue, float duration)

@@ -2,7 +2,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-public enum eGUIMove { Self, Children, SelfAndChildren }
+public enum eGUIMove { Self }
 
 public class GEAnim : MonoBehaviour
 {

@@ -12,7 +12,6 @@ namespace UnityEngine
         class Store
         {
             public Dictionary<string, int> ints { get; set; } = new Dictionary<string, int>();
-            public Dictionary<string, float> floats { get; set; } = new Dictionary<string, float>();
             public Dictionary<string, string> strings { get; set; } = new Dictionary<string, string>();
         }
 
@@ -48,7 +47,6 @@ namespace UnityEngine
             T old;
             bool same = d.TryGetValue(key, out old) && Equals(old, value);
             if ((object)d != S.ints) same &= !S.ints.Remove(key);
-            if ((object)d != S.floats) same &= !S.floats.Remove(key);
             if ((object)d != S.strings) same &= !S.strings.Remove(key);
             d[key] = value;
             if (!same) Save();
@@ -61,17 +59,14 @@ namespace UnityEngine
         }
 
         public static void SetInt(string key, int value) { Put(S.ints, key, value); }
-        public static void SetFloat(string key, float value) { Put(S.floats, key, value); }
         public static void SetString(string key, string value) { Put(S.strings, key, value); }
         public static int GetInt(string key, int defaultValue = 0) { return Get(S.ints, key, defaultValue); }
-        public static float GetFloat(string key, float defaultValue = 0f) { return Get(S.floats, key, defaultValue); }
         public static string GetString(string key, string defaultValue = "") { return Get(S.strings, key, defaultValue); }
-        public static bool HasKey(string key) { return S.ints.ContainsKey(key) || S.floats.ContainsKey(key) || S.strings.ContainsKey(key); }
+        public static bool HasKey(string key) { return S.ints.ContainsKey(key) || S.strings.ContainsKey(key); }
 
         public static void DeleteKey(string key)
         {
             S.ints.Remove(key);
-            S.floats.Remove(key);
             S.strings.Remove(key);
             Save();
         }
@@ -102,18 +97,13 @@ namespace UnityEngine
             string b = Path.Combine(AppContext.BaseDirectory, "Resources", path), name = Path.GetFileName(path);
             foreach (string ext in new[] { ".json", ".xml", ".txt" })
                 if (File.Exists(b + ext)) return new TextAsset(File.ReadAllText(b + ext)) { name = name };
-            if (!File.Exists(b + ".png")) return null;
-            byte[] png = File.ReadAllBytes(b + ".png");
-            int w = png.Length >= 24 ? png[16] << 24 | png[17] << 16 | png[18] << 8 | png[19] : 0;
-            int h = png.Length >= 24 ? png[20] << 24 | png[21] << 16 | png[22] << 8 | png[23] : 0;
-            return new Sprite { name = name, rect = new Rect(0, 0, w, h) };
+            return File.Exists(b + ".png") ? new Sprite { name = name } : null;
         }
         public static T Load<T>(string path) where T : Object { return Load(path) as T; }
     }
 
     public class TextAsset : Object
     {
-        public TextAsset() : this("") { }
         public TextAsset(string text) { this.text = text; }
         public string text { get; private set; }
         public override string ToString() { return text; }
@@ -126,7 +116,6 @@ namespace UnityEngine
 
     public class Texture2D : Texture
     {
-        public Texture2D() { }
         public Texture2D(int width, int height) { this.width = width; this.height = height; }
     }
 
@@ -139,29 +128,22 @@ namespace UnityEngine
 
     public class AudioSource : Behaviour
     {
-        public AudioClip clip;
-        public float volume = 1f;
-        public bool mute, loop;
-        public bool isPlaying { get; private set; }
-        public void Play() { isPlaying = clip != null; }
-        public void Stop() { isPlaying = false; }
+        public void Play() { }
         public void PlayOneShot(AudioClip clip) { }
-        public void PlayOneShot(AudioClip clip, float volumeScale) { }
     }
 
-    /// Records the played state; states given by the host (AddState) send their event method when they end.
-    public partial class Animator : Behaviour
+    /// States given by the host (AddState) send their event method when they end.
+    public class Animator : Behaviour
     {
         static readonly List<Animator> playing = new List<Animator>();
         Dictionary<string, KeyValuePair<float, string>> states = new Dictionary<string, KeyValuePair<float, string>>();
-        [NonSerialized] string state, pending;
+        [NonSerialized] string pending;
         [NonSerialized] double due;
 
         public void AddState(string state, float length, string eventMethod) { states[state] = new KeyValuePair<float, string>(length, eventMethod); }
 
-        public void Play(string stateName, int layer = -1, float normalizedTime = float.NegativeInfinity)
+        public void Play(string stateName)
         {
-            state = stateName;
             KeyValuePair<float, string> s;
             pending = states.TryGetValue(stateName, out s) ? s.Value : null;
             due = PlayerLoop.time + s.Key;
@@ -176,13 +158,7 @@ namespace UnityEngine
                 playing.Remove(a);
                 string m = a.pending;
                 a.pending = null;
-                if (a.dead || string.IsNullOrEmpty(m) || !a.go.activeInHierarchy) continue;
-                foreach (Component c in a.go.comps.ToArray())
-                {
-                    MonoBehaviour mb = c as MonoBehaviour;
-                    System.Reflection.MethodInfo mi = mb == null || mb.dead ? null : PlayerLoop.Method(mb.GetType(), m);
-                    if (mi != null) PlayerLoop.Invoke(mb, mi, null, false);
-                }
+                if (!a.dead && !string.IsNullOrEmpty(m) && a.go.activeInHierarchy) PlayerLoop.Send(a.go, m);
             }
         }
 
@@ -197,30 +173,21 @@ namespace UnityEngine
         public int sortingOrder;
     }
 
-    public class SpriteRenderer : Renderer
-    {
-        public Sprite sprite;
-        public Color color = Color.white;
-    }
+    public class SpriteRenderer : Renderer { }
 
     public class TrailRenderer : Renderer { }
 
     public class LineRenderer : Renderer
     {
         List<Vector3> points = new List<Vector3> { Vector3.zero, Vector3.forward };
-        public float startWidth = 1f, endWidth = 1f;
-        public int positionCount
-        {
-            get { return points.Count; }
-            set { while (points.Count < value) points.Add(Vector3.zero); if (points.Count > value) points.RemoveRange(value, points.Count - value); }
-        }
+        public float endWidth = 1f;
         public void SetPosition(int index, Vector3 position)
         {
-            if (index >= points.Count) positionCount = index + 1;
+            while (points.Count <= index) points.Add(Vector3.zero);
             points[index] = position;
         }
         public Vector3 GetPosition(int index) { return index < points.Count ? points[index] : Vector3.zero; }
-        public void SetWidth(float start, float end) { startWidth = start; endWidth = end; }
+        public void SetWidth(float start, float end) { endWidth = end; }
     }
 
     public class Canvas : Behaviour { }
@@ -228,6 +195,6 @@ namespace UnityEngine
     public class CanvasGroup : Behaviour
     {
         public float alpha = 1f;
-        public bool blocksRaycasts = true, interactable = true;
+        public bool blocksRaycasts = true;
     }
 }

@@ -40,16 +40,9 @@ namespace UnityEngine
             return m == null ? null : StartCoroutine(PlayerLoop.Invoke(this, m, null, false) as IEnumerator);
         }
         public void StopCoroutine(IEnumerator routine) { PlayerLoop.StopCos(this, routine); }
-        public void StopCoroutine(Coroutine routine) { if (routine != null) routine.stopped = true; }
-        public void StopAllCoroutines() { PlayerLoop.StopCos(this, null); }
 
         public void Invoke(string methodName, float time) { PlayerLoop.AddInvoke(this, methodName, time, 0f); }
         public void InvokeRepeating(string methodName, float time, float repeatRate) { PlayerLoop.AddInvoke(this, methodName, time, repeatRate); }
-        public void CancelInvoke() { PlayerLoop.CancelInvokes(this, null, true); }
-        public void CancelInvoke(string methodName) { PlayerLoop.CancelInvokes(this, methodName, true); }
-        public bool IsInvoking() { return PlayerLoop.CancelInvokes(this, null, false); }
-        public bool IsInvoking(string methodName) { return PlayerLoop.CancelInvokes(this, methodName, false); }
-
-        public static void print(object message) { Debug.Log(message); }
+        public void CancelInvoke(string methodName) { PlayerLoop.CancelInvokes(this, methodName); }
     }
 }

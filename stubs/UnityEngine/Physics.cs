@@ -7,7 +7,6 @@ namespace UnityEngine
     /// An orthographic camera; aspect follows the screen.
     public class Camera : Behaviour
     {
-        public bool orthographic = true;
         public float orthographicSize = 5f;
         public float nearClipPlane = 0.3f;
         public float aspect { get { return Screen.width / (float)Screen.height; } }
@@ -30,14 +29,13 @@ namespace UnityEngine
             return new Vector3(c.x + (p.x / Screen.width * 2f - 1f) * w, c.y + (p.y / Screen.height * 2f - 1f) * h, c.z + p.z);
         }
 
-        public Ray ScreenPointToRay(Vector3 p) { return new Ray(ScreenToWorldPoint(new Vector3(p.x, p.y, nearClipPlane)), Vector3.forward); }
+        public Ray ScreenPointToRay(Vector3 p) { return new Ray { origin = ScreenToWorldPoint(new Vector3(p.x, p.y, nearClipPlane)) }; }
     }
 
     public class Collider : Behaviour { }
 
     public class BoxCollider : Collider
     {
-        public Vector3 center;
         public Vector3 size = Vector3.one;
     }
 
@@ -46,7 +44,6 @@ namespace UnityEngine
         public Collider collider { get; internal set; }
         public Vector3 point { get; internal set; }
         public float distance { get; internal set; }
-        public Transform transform { get { return collider == null ? null : collider.transform; } }
     }
 
     public static class Physics
@@ -59,7 +56,7 @@ namespace UnityEngine
             foreach (BoxCollider b in PlayerLoop.FindAll<BoxCollider>())
             {
                 if (!b.en || !b.go.activeInHierarchy || (layerMask & (1 << b.go.layer)) == 0) continue;
-                Vector3 c = b.transform.TransformPoint(b.center), s = Vector3.Scale(b.size, b.transform.lossyScale);
+                Vector3 c = b.transform.position, s = Vector3.Scale(b.size, b.transform.lossyScale);
                 float hx = Math.Abs(s.x) / 2, hy = Math.Abs(s.y) / 2, front = c.z - Math.Abs(s.z) / 2;
                 if (Math.Abs(ray.origin.x - c.x) > hx || Math.Abs(ray.origin.y - c.y) > hy) continue;
                 float d = Math.Abs(front - ray.origin.z);
@@ -142,9 +139,7 @@ namespace UnityEngine
                 }
             touching = now;
             foreach (Collision2D[] pair in begun)
-                foreach (Collision2D col in pair)
-                    foreach (Component c in col.otherCollider.go.comps.ToArray())
-                        if (c is MonoBehaviour && !c.dead) PlayerLoop.Call((MonoBehaviour)c, "OnCollisionEnter2D", col);
+                foreach (Collision2D col in pair) PlayerLoop.Send(col.otherCollider.go, "OnCollisionEnter2D", col);
         }
 
         internal static void Clear() { touching.Clear(); }

@@ -1,4 +1,4 @@
-// Stands in for Unity's engine API: the player loop around the scripts (host side, see notes/host-api.md).
+// Stands in for Unity's engine API: the player loop around the scripts, with the host side (scenes, frames, input) named in README.md.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -50,7 +50,7 @@ namespace UnityEngine
             try { build(); }
             catch (Exception e) { Fail(e); }
             finally { building--; }
-            Wake(comps.OfType<MonoBehaviour>().ToList());
+            Wake(FindAll<MonoBehaviour>());
         }
 
         internal static void LoadLater(string name, AsyncOperation op) { loads.Add(new KeyValuePair<AsyncOperation, string>(op, name)); }
@@ -72,16 +72,15 @@ namespace UnityEngine
             float sdt = dt * Time.timeScale;
             PlayerLoop.dt = sdt;
             time += sdt;
-            MonoBehaviour[] all = Live();
-            foreach (MonoBehaviour mb in all) StartOnce(mb);
-            for (fixedAcc += sdt; fixedAcc >= Time.fixedDeltaTime - 1e-7 && Time.fixedDeltaTime > 0; fixedAcc -= Time.fixedDeltaTime)
+            foreach (MonoBehaviour mb in FindAll<MonoBehaviour>()) StartOnce(mb);
+            for (fixedAcc += sdt; fixedAcc >= Time.fixedDeltaTime - 1e-7; fixedAcc -= Time.fixedDeltaTime)
             {
                 inFixed = true;
-                foreach (MonoBehaviour mb in Live()) if (StartOnce(mb)) Call(mb, "FixedUpdate");
+                foreach (MonoBehaviour mb in FindAll<MonoBehaviour>()) if (StartOnce(mb)) Call(mb, "FixedUpdate");
                 inFixed = false;
                 Contacts2D.Step();
             }
-            foreach (MonoBehaviour mb in Live()) if (StartOnce(mb)) Call(mb, "Update");
+            foreach (MonoBehaviour mb in FindAll<MonoBehaviour>()) if (StartOnce(mb)) Call(mb, "Update");
             foreach (Coroutine c in cos.ToArray())
                 if (!c.stopped && !c.done && Ready(c)) Advance(c);
             cos.RemoveAll(c => c.stopped || c.done);
@@ -108,7 +107,7 @@ namespace UnityEngine
                 catch (Exception e) { Fail(e); }
             }
             GUI.Labels.Clear();
-            foreach (MonoBehaviour mb in Live()) if (mb.on) Call(mb, "OnGUI");
+            foreach (MonoBehaviour mb in FindAll<MonoBehaviour>()) if (mb.on) Call(mb, "OnGUI");
             DestroyDue();
             foreach (KeyValuePair<AsyncOperation, string> l in loads.ToArray())
             {
@@ -141,8 +140,6 @@ namespace UnityEngine
             foreach (KeyValuePair<Object, double> d in due) Kill(d.Key, true);
         }
 
-        static MonoBehaviour[] Live() { return comps.OfType<MonoBehaviour>().Where(m => !m.dead && !m.go.prefab).ToArray(); }
-
         static bool StartOnce(MonoBehaviour mb)
         {
             if (mb.dead || !mb.on) return false;
@@ -167,7 +164,6 @@ namespace UnityEngine
             cos.Clear(); invokes.Clear(); doomed.Clear(); next.Clear(); loads.Clear();
             ActiveScene = null;
             Time.timeScale = 1f;
-            Time.fixedDeltaTime = 0.02f;
             time = unscaled = fixedAcc = 0;
             dt = udt = 0;
             frame = 0;
@@ -181,13 +177,8 @@ namespace UnityEngine
 
         public static void Quit()
         {
-            foreach (MonoBehaviour mb in Live()) if (mb.awoken && mb.go.activeInHierarchy) Call(mb, "OnApplicationQuit");
+            foreach (MonoBehaviour mb in FindAll<MonoBehaviour>()) if (mb.awoken && mb.go.activeInHierarchy) Call(mb, "OnApplicationQuit");
             PlayerPrefs.Save();
-        }
-
-        public static void Pause(bool paused)
-        {
-            foreach (MonoBehaviour mb in Live()) if (mb.awoken && mb.go.activeInHierarchy) Call(mb, "OnApplicationPause", paused);
         }
 
         public static List<T> FindAll<T>()
@@ -226,6 +217,13 @@ namespace UnityEngine
             if (m != null) Invoke(mb, m, args, true);
         }
 
+        /// Calls that method on every live script of g.
+        internal static void Send(GameObject g, string name, params object[] args)
+        {
+            foreach (Component c in g.comps.ToArray())
+                if (c is MonoBehaviour && !c.dead) Call((MonoBehaviour)c, name, args);
+        }
+
         /// Calls m, logging an exception; an IEnumerator result runs as a coroutine when asked.
         internal static object Invoke(MonoBehaviour mb, MethodInfo m, object[] args, bool asCoroutine)
         {
@@ -252,19 +250,11 @@ namespace UnityEngine
         internal static void Sync(GameObject root)
         {
             if (building > 0 || root.prefab || root.dead) return;
-            List<MonoBehaviour> list = new List<MonoBehaviour>();
-            Collect(root, list);
-            Wake(list);
-        }
-
-        static void Collect(GameObject g, List<MonoBehaviour> list)
-        {
-            list.AddRange(g.comps.OfType<MonoBehaviour>());
-            foreach (Transform k in g.tr.kids.ToArray()) Collect(k.go, list);
+            Wake(root.GetComponentsInChildren<MonoBehaviour>(true));
         }
 
         /// First Awake for scripts on active objects, then OnEnable/OnDisable where the state changed.
-        static void Wake(List<MonoBehaviour> list)
+        static void Wake(IList<MonoBehaviour> list)
         {
             foreach (MonoBehaviour mb in list)
             {
@@ -343,17 +333,11 @@ namespace UnityEngine
             invokes.Add(new Inv { mb = mb, name = name, due = time + delay, period = period });
         }
 
-        /// With cancel: cancels the matching invokes; returns whether any was pending.
-        internal static bool CancelInvokes(MonoBehaviour mb, string name, bool cancel)
+        /// Cancels the invokes of mb with that name (any name when null).
+        internal static void CancelInvokes(MonoBehaviour mb, string name)
         {
-            bool any = false;
             foreach (Inv v in invokes)
-            {
-                if (v.off || v.mb != (object)mb || (name != null && v.name != name)) continue;
-                any = true;
-                if (cancel) v.off = true;
-            }
-            return any;
+                if (v.mb == (object)mb && (name == null || v.name == name)) v.off = true;
         }
 
         // ---- destroy ----
@@ -392,7 +376,7 @@ namespace UnityEngine
                 if (messages && mb.awoken) Call(mb, "OnDestroy");
                 mb.on = false;
                 StopCos(mb, null);
-                CancelInvokes(mb, null, true);
+                CancelInvokes(mb, null);
             }
             c.dead = true;
         }
@@ -402,8 +386,7 @@ namespace UnityEngine
         internal static Object Clone(Object original, Transform parent, Vector3? pos, Quaternion? rot)
         {
             if ((object)original == null) throw new ArgumentException("The Object you want to instantiate is null.");
-            GameObject src = original is Component ? ((Component)original).go : original as GameObject;
-            if (src == null) return (Object)typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(original, null);
+            GameObject src = original is Component ? ((Component)original).go : (GameObject)original;
             Dictionary<object, object> map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
             GameObject root;
             building++;

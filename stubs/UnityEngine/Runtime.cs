@@ -12,21 +12,18 @@ namespace UnityEngine
         public static float deltaTime { get { return PlayerLoop.inFixed ? fixedDeltaTime : PlayerLoop.dt; } }
         public static float unscaledDeltaTime { get { return PlayerLoop.udt; } }
         public static float time { get { return (float)PlayerLoop.time; } }
-        public static float unscaledTime { get { return (float)PlayerLoop.unscaled; } }
-        public static float realtimeSinceStartup { get { return (float)PlayerLoop.unscaled; } }
-        public static float fixedDeltaTime { get; set; } = 0.02f;
+        internal const float fixedDeltaTime = 0.02f;
         public static int frameCount { get { return PlayerLoop.frame; } }
     }
 
-    public enum KeyCode { None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32 }
+    public enum KeyCode { Escape, Space }
 
     public struct Touch
     {
-        public int fingerId;
         public Vector2 position;
     }
 
-    public static partial class Input
+    public static class Input
     {
         static Vector2[] touches = new Vector2[0];
         static Vector3 mouse;
@@ -42,7 +39,7 @@ namespace UnityEngine
         public static void PressKey(KeyCode key) { pending.Add(key); }
 
         public static int touchCount { get { return touches.Length; } }
-        public static Touch GetTouch(int index) { return new Touch { fingerId = index, position = touches[index] }; }
+        public static Touch GetTouch(int index) { return new Touch { position = touches[index] }; }
         public static Vector3 mousePosition { get { return mouse; } }
         public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
 
@@ -63,13 +60,8 @@ namespace UnityEngine
 
     public static class Screen
     {
-        public static int width { get; private set; } = 1280;
-        public static int height { get; private set; } = 720;
-        public static void SetResolution(int width, int height, bool fullscreen)
-        {
-            Screen.width = width;
-            Screen.height = height;
-        }
+        public static int width { get { return 1280; } }
+        public static int height { get { return 720; } }
     }
 
     public enum SystemLanguage
@@ -91,15 +83,12 @@ namespace UnityEngine
                 return Enum.TryParse(Environment.GetEnvironmentVariable("GAME_LANGUAGE"), true, out l) ? l : SystemLanguage.English;
             }
         }
-        public static int targetFrameRate { get; set; } = -1;
         public static void OpenURL(string url) { Debug.Log("OpenURL " + url); }
-        public static void Quit() { Debug.Log("Application.Quit"); }
     }
 
     public static class Debug
     {
         public static void Log(object message) { Write(message == null ? "Null" : message.ToString()); }
-        public static void LogWarning(object message) { Write("Warning: " + message); }
         public static void LogError(object message) { Write("Error: " + message); }
         public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
         static void Write(string s) { if (PlayerLoop.Log != null) PlayerLoop.Log(s); }
@@ -110,7 +99,7 @@ namespace UnityEngine
         public static void Vibrate() { }
     }
 
-    public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
+    public enum TextAnchor { UpperLeft }
 
     public class GUIStyleState
     {
@@ -126,11 +115,10 @@ namespace UnityEngine
 
     public class GUISkin : Object { }
 
-    public partial class GUI
+    public class GUI
     {
         /// Texts drawn by GUI.Label during the last OnGUI pass.
         public static List<string> Labels = new List<string>();
-        public static void Label(Rect position, string text) { Labels.Add(text); }
         public static void Label(Rect position, string text, GUIStyle style) { Labels.Add(text); }
     }
 }

@@ -1,13 +1,10 @@
 // Stands in for Unity's engine API: Transform and RectTransform (local values composed through the parents).
 using System;
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum Space { World, Self }
-
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         [NonSerialized] internal Transform p;
         [NonSerialized] internal readonly List<Transform> kids = new List<Transform>();
@@ -16,7 +13,6 @@ namespace UnityEngine
         internal Vector3 ls = Vector3.one;
 
         public Vector3 localPosition { get { return lp; } set { lp = value; } }
-        public Quaternion localRotation { get { return lr; } set { lr = value; } }
         public Vector3 localScale { get { return ls; } set { ls = value; } }
         public Vector3 localEulerAngles { get { return lr.eulerAngles; } set { lr = Quaternion.Euler(value); } }
         public Vector3 position
@@ -31,8 +27,6 @@ namespace UnityEngine
         }
         public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
         public Vector3 lossyScale { get { return p == null ? ls : Vector3.Scale(p.lossyScale, ls); } }
-        public Vector3 right { get { return rotation * Vector3.right; } }
-        public Vector3 up { get { return rotation * Vector3.up; } }
 
         public Vector3 TransformPoint(Vector3 v)
         {
@@ -77,40 +71,10 @@ namespace UnityEngine
             return kids[index];
         }
 
-        /// A descendant by name or "a/b" path, inactive ones included.
-        public Transform Find(string n)
-        {
-            Transform t = this;
-            foreach (string part in n.Split('/'))
-            {
-                Transform next = null;
-                foreach (Transform k in t.kids)
-                    if (!k.dead && k.name == part) { next = k; break; }
-                if (next == null) return null;
-                t = next;
-            }
-            return t;
-        }
-
         public int GetSiblingIndex() { return p == null ? 0 : p.kids.IndexOf(this); }
-        public void SetSiblingIndex(int index)
-        {
-            if (p == null) return;
-            p.kids.Remove(this);
-            p.kids.Insert(Math.Max(0, Math.Min(index, p.kids.Count)), this);
-        }
-        public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
-        public void SetAsFirstSibling() { SetSiblingIndex(0); }
 
-        public void Translate(Vector3 translation) { Translate(translation, Space.Self); }
-        public void Translate(Vector3 translation, Space relativeTo)
-        {
-            position += relativeTo == Space.Self ? rotation * translation : translation;
-        }
-        public void Rotate(Vector3 eulers) { lr = lr * Quaternion.Euler(eulers); }
-        public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
-
-        public IEnumerator GetEnumerator() { return kids.ToArray().GetEnumerator(); }
+        /// Moves in local space, along the rotated axes.
+        public void Translate(Vector3 translation) { position += rotation * translation; }
     }
 
     /// A Transform for UI; anchoredPosition is the x,y of localPosition (centred anchors).

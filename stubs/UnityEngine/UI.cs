@@ -1,6 +1,5 @@
 // Stands in for Unity's engine API: UnityEngine.UI components and UnityEngine.EventSystems.
 using System.Collections.Generic;
-using UnityEngine.Events;
 using UnityEngine.EventSystems;
 
 namespace UnityEngine.EventSystems
@@ -11,7 +10,7 @@ namespace UnityEngine.EventSystems
     public class EventSystem : UIBehaviour
     {
         static EventSystem cur;
-        public static EventSystem current { get { return cur ?? (cur = new EventSystem()); } set { cur = value; } }
+        public static EventSystem current { get { return cur ?? (cur = new EventSystem()); } }
         public void RaycastAll(PointerEventData eventData, List<RaycastResult> raycastResults)
         {
             raycastResults.Clear();
@@ -21,26 +20,18 @@ namespace UnityEngine.EventSystems
                 if (r == null || !g.isActiveAndEnabled) continue;
                 Vector3 d = (Vector3)eventData.position - r.position, s = r.lossyScale;
                 if (Mathf.Abs(d.x) * 2 <= r.sizeDelta.x * Mathf.Abs(s.x) && Mathf.Abs(d.y) * 2 <= r.sizeDelta.y * Mathf.Abs(s.y))
-                    raycastResults.Add(new RaycastResult { gameObject = g.gameObject });
+                    raycastResults.Add(new RaycastResult());
             }
         }
     }
 
-    public class BaseEventData
+    public class PointerEventData
     {
-        public BaseEventData(EventSystem eventSystem) { }
-    }
-
-    public class PointerEventData : BaseEventData
-    {
-        public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
+        public PointerEventData(EventSystem eventSystem) { }
         public Vector2 position { get; set; }
     }
 
-    public struct RaycastResult
-    {
-        public GameObject gameObject { get; set; }
-    }
+    public struct RaycastResult { }
 }
 
 namespace UnityEngine.UI
@@ -53,15 +44,12 @@ namespace UnityEngine.UI
     public class Text : Graphic
     {
         public string text { get; set; } = "";
-        public int fontSize { get; set; } = 14;
     }
 
     public class Image : Graphic
     {
-        Sprite over;
         float fill = 1f;
-        public Sprite sprite { get; set; }
-        public Sprite overrideSprite { get { return over != null ? over : sprite; } set { over = value; } }
+        public Sprite overrideSprite { get; set; }
         public float fillAmount { get { return fill; } set { fill = Mathf.Clamp01(value); } }
     }
 
@@ -70,25 +58,7 @@ namespace UnityEngine.UI
         public bool interactable { get; set; } = true;
     }
 
-    public class Button : Selectable
-    {
-        [System.Serializable]
-        public class ButtonClickedEvent : UnityEvent { }
-        public ButtonClickedEvent onClick { get; set; } = new ButtonClickedEvent();
-    }
-
-    public class Toggle : Selectable
-    {
-        public bool isOn { get; set; }
-    }
-
-    public class Slider : Selectable
-    {
-        float v;
-        public float minValue { get; set; }
-        public float maxValue { get; set; } = 1f;
-        public float value { get { return v; } set { v = Mathf.Clamp(value, minValue, maxValue); } }
-    }
+    public class Button : Selectable { }
 
     public class InputField : Selectable
     {

@@ -1,4 +1,3 @@
-using System;
 using System.Collections;
 using System.Globalization;
 using UnityEngine;
@@ -43,7 +42,7 @@ namespace Core.Util
         public static float GetAngleFromTwoPosition(Transform from, Transform to, AXIS axis)
         {
             Vector3 d = to.position - from.position;
-            return (float)(Math.Atan2(d.y, d.x) * 180.0 / Math.PI);
+            return Mathf.Atan2(d.y, d.x) * Mathf.Rad2Deg;
         }
 
         /// <summary>

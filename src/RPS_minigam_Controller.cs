@@ -72,6 +72,9 @@ public class RPS_minigam_Controller : MonoBehaviour {
     }
     public void Play()
     {
+        // A stake kept from the last round never exceeds what the player holds now.
+        gemBet = Mathf.Min(gemBet, ConfigManager.instance.Gem);
+        coinBet = Mathf.Min(coinBet, ConfigManager.instance.Gold);
         // A round needs at least one nonzero stake. Otherwise only the popup shows.
         if (gemBet == 0 && coinBet == 0)
         {
@@ -84,6 +87,9 @@ public class RPS_minigam_Controller : MonoBehaviour {
             PanelPlay.SetActive(true);
             betText.text = "You bet " + gemBet + " gems & " + coinBet + " Coins";
             Debug.Log("You bet " + gemBet + " gems & " + coinBet + " Coins");
+            // The stake is paid here; OnResultCallBack pays it back with the winnings.
+            ConfigManager.instance.Gem -= gemBet;
+            ConfigManager.instance.Gold -= coinBet;
         }
         
     }

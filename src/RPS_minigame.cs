@@ -26,8 +26,8 @@ public class RPS_minigame : MonoBehaviour
     }
 
     /// <summary>
-    /// Runs on every enable, so each showing restarts at basicCurrency and caps at the myCurrency
-    /// value of that moment.
+    /// Runs on every enable, so each showing restarts at basicCurrency. AddBetCurrency and AllIn
+    /// cap at what the player holds of TypeCurrency at the press.
     /// </summary>
     private void OnStart()
     {
@@ -41,8 +41,18 @@ public class RPS_minigame : MonoBehaviour
 
     }
 
+    /// <summary>
+    /// myCurrency is what the player holds of TypeCurrency now.
+    /// </summary>
+    private void CapAtHoldings()
+    {
+        myCurrency = TypeCurrency == typeCurrency.Coin ? ConfigManager.instance.Gold : ConfigManager.instance.Gem;
+        maxBetCurrency = myCurrency;
+    }
+
     public void AddBetCurrency(string type)
     {
+        CapAtHoldings();
         // Steps only while the result stays within the cap. With cap 100 and delta 1, 99 goes to
         // 100 and 100 stays.
         if (betCurrency <= maxBetCurrency-deltaCurrency) //can add +1 because it's int 1 ,deltaCurrency = 1
@@ -69,6 +79,7 @@ public class RPS_minigame : MonoBehaviour
     public void AllIn(string type)
     {
         //Set betCurrency to max.
+        CapAtHoldings();
         betCurrency = maxBetCurrency;
         betCurrencyText.text = betCurrency.ToString();
 

@@ -28,7 +28,7 @@ public static class SceneFill
         + "GameManager.lstReward 4";
 
     /// <summary>Objects that start hidden ("Type.field -") or that carry one more component ("Type.field Component").</summary>
-    const string Extras = "UIManager.img_HideTabs -,UIManager.formGiftDay -,UIManager.obj_PageNews -,UIManager.obj_panelIAP -,"
+    const string Extras = "UIManager.formGiftDay -,UIManager.obj_PageNews -,UIManager.obj_panelIAP -,"
         + "FormCoins.obj_timeWatchVideo_coin -,FormCoins.obj_TimeWatchVideo_Gem -,FormCoins.obj_timewatchVideo_bean -,"
         + "FormCoins.obj_remove -,FormFreeCoins.obj_timeWatchVideo_coin -,FormFreeCoins.obj_timeWatchVideo_gem -,"
         + "FormBuySales.txt_NotCoins -,FormHome.btnSaleHeroes -,FormHome.popup_NotUnlock -,GameManager.loadingIAP -,"

@@ -34,7 +34,7 @@ public static partial class Scenes
     }
 
     /// <summary>
-    /// The title menu scene: services, UIManager with its forms, capsules, cheat panel, rock-paper-scissors.
+    /// The title menu scene: services, UIManager with its forms, capsules, cheat panel and gift dialog (hidden), rock-paper-scissors.
     /// </summary>
     public static void Menu()
     {
@@ -44,8 +44,8 @@ public static partial class Scenes
         Obj("SoundOnMenu", null, typeof(SoundOnMenu));
         Obj("FPSDisplay", null, typeof(FPSDisplay));
         Transform canvas = SceneFill.Root = Obj("Canvas", null, typeof(Canvas), typeof(UIManager)).transform;
-        Obj("FormCapsules", canvas, typeof(FormCapsules));
-        Obj("FormCheat", canvas, typeof(FormCheat));
+        foreach (Type t in new[] { typeof(FormCapsules), typeof(FormCheat), typeof(PopupGift) })
+            Obj(t.Name, canvas, t).SetActive(false);
         Transform rps = Obj("RPS", canvas, typeof(RPS_minigam_Controller)).transform;
         Obj("BetCoin", rps, typeof(RPS_minigame));
         Obj("BetGem", rps, typeof(RPS_minigame)).GetComponent<RPS_minigame>().TypeCurrency = RPS_minigame.typeCurrency.Gem;
@@ -104,6 +104,7 @@ public static partial class Scenes
                 break;
             case FormBuySales f:
                 f.lstCostGoku = Costs();
+                f.txt_NotCoins.gameObject.AddComponent<NotCoinsClip>();
                 break;
             case FormHome f:
                 foreach (Image b in new[] { f.btn_Goku, f.btn_Vegeta })
@@ -172,5 +173,21 @@ public class SettingClip : MonoBehaviour
         home.pn_runSetting.SetActive(false);
         home.img_FakeBack.gameObject.SetActive(false);
         home.isShowSetting = false;
+    }
+}
+
+/// <summary>
+/// The "not enough gold" label's clip: it plays when the label shows, and the label hides itself when it ends.
+/// </summary>
+public class NotCoinsClip : MonoBehaviour
+{
+    void OnEnable()
+    {
+        Invoke("EndClip", 1f);
+    }
+
+    void EndClip()
+    {
+        gameObject.SetActive(false);
     }
 }

@@ -13,8 +13,6 @@ public class FormBase : BaseGameObject
     public int currentTabIndex;
     public int _selectedTabIndex;
 
-    static int frameBack = -1;
-
     protected virtual void Awake()
     {
     }
@@ -23,18 +21,8 @@ public class FormBase : BaseGameObject
     {
     }
 
-    /// <summary>
-    /// Back key in the menu: the form the tab bar shows sends it to FormTab.OnClickBack, once a frame.
-    /// </summary>
     protected virtual void Update()
     {
-        UIManager ui = UIManager.instance;
-        if (ui != null && isOpened && currentTabIndex != 0 && ui.formTab.idTab == currentTabIndex
-            && Input.GetKeyDown(KeyCode.Escape) && frameBack != Time.frameCount)
-        {
-            frameBack = Time.frameCount;
-            ui.formTab.OnClickBack();
-        }
     }
 
     public virtual void Open()

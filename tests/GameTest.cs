@@ -43,13 +43,13 @@ public abstract class GameTest : IDisposable
     }
 
     /// <summary>
-    /// A returning player types LevelMax, hero tier and gold into the cheat panel (0 keeps the saved value) and presses Play.
+    /// A returning player opens the cheat panel, types LevelMax, hero tier and gold (0 keeps the saved value) and presses Play.
     /// </summary>
     protected void Home(int levelMax, int tier = 0, int gold = 0)
     {
         PlayerPrefs.SetInt("isFirst_LaunchGame", 1);
-        Run("type FormCheat.ip_LevelGoku " + levelMax, "type FormCheat.ip_transGoku " + tier, "type FormCheat.ip_Coins " + gold,
-            "click FormCheat.OK", "click FormMenu.OnClickPlay", "wait 1");
+        Run("click FormCheat.Open", "type FormCheat.ip_LevelGoku " + levelMax, "type FormCheat.ip_transGoku " + tier,
+            "type FormCheat.ip_Coins " + gold, "click FormCheat.OK", "click FormMenu.OnClickPlay", "wait 1");
     }
 
     /// <summary>

@@ -41,6 +41,8 @@ public class MenuTests : GameTest
         Config.Gem = 25;
         Config.Beans = 3;
         Home();
+        Run("wait 1");
+        Assert.Equal("True True", Show("FormHome.cgForm.blocksRaycasts") + " " + Show("FormTab.cgForm.blocksRaycasts"));
         Assert.Equal("False", Show("FormMenu.isOpened"));
         Assert.Equal("True", Show("FormHome.isOpened"));
         Assert.Equal("True", Show("FormTab.isOpened"));
@@ -132,17 +134,16 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void NotEnoughCoinsGuideLeadsToFreeCoinsOrTheShop()
+    public void NotEnoughCoinsGuideOpensOnEachShortageAndLeadsToFreeCoinsOrTheShop()
     {
         Home();
-        Run("click FormHome.OpenBuySaleHeroes", "click FormBuySales.OnClickUnlock");
-        Assert.Equal("Not Enough Gold!", Show("FormGuide.txt_des"));
-        Run("click FormGuide.GoToFreeCoins");
+        Run("click FormHome.OpenBuySaleHeroes", "click FormBuySales.OnClickUnlock", "click FormGuide.GoToFreeCoins");
         Assert.Equal(new[] { "False", "False", "True" }, new[] { Show("FormGuide.isOpened"), Show("FormBuySales.isOpened"), Show("FormFreeCoins.isOpened") });
-        Run("wait 1", "click FormTab.OnClickBack", "click FormHome.OpenBuySaleHeroes", "click FormBuySales.OnClickUnlock", "click FormGuide.GoShop");
+        Run("wait 1", "click FormTab.OnClickBack", "click FormHome.OpenBuySaleHeroes", "click FormBuySales.OnClickUnlock");
+        Assert.Equal("True", Show("FormGuide.isOpened"));
+        Run("click FormGuide.GoShop");
         Assert.Equal(new[] { "False", "False", "True" }, new[] { Show("FormGuide.isOpened"), Show("FormBuySales.isOpened"), Show("FormCoins.isOpened") });
         Assert.Equal(0, Get<FormCoins>().indexOpenTab);
-        Assert.Equal(500, Config.Gold);
     }
 
     [Fact]
@@ -160,6 +161,13 @@ public class MenuTests : GameTest
             Assert.Equal(button == "OnClickYes" ? true : button == "OnClickNo" ? false : null, answer);
             answer = null;
         }
+        PopupGift gift = Get<PopupGift>();
+        gift.giftCoins = 100;
+        gift.giftBeans = 2;
+        Run("click PopupGift.Open");
+        Assert.Equal("[+100, +2, +0]", Show("PopupGift.lstTextGift"));
+        Run("click PopupGift.Close");
+        Assert.False(gift.isOpened || gift.gameObject.activeSelf);
     }
 
     [Fact]

@@ -76,6 +76,8 @@ public static class Host
     {
         string[] p = target.Split('.');
         if (p.Length != 2) throw new Exception("click needs Type.Method");
+        // The store's success callbacks (PurchaseSuccess*, PurchaseSuccsseCallBack) are no buttons: only a paid answer grants.
+        if (p[1].StartsWith("PurchaseSucc")) throw new Exception(target + " is the store's answer, not a button");
         Component c = Find(p[0]);
         MethodInfo m = c.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance)
             .FirstOrDefault(x => x.Name == p[1] && x.GetParameters().Length == (arg == null ? 0 : 1));

@@ -95,10 +95,10 @@ public class CC_Interface : MonoBehaviour
     /// </summary>
     public void PurchaseItem(int id)
     {
-        productId = id;
         isPaid = false;
         AppStore.Purchase(id, paid =>
         {
+            productId = id;
             isPaid = paid;
             PurchaseSuccsseCallBack();
             HidePanelIAP();
@@ -106,7 +106,7 @@ public class CC_Interface : MonoBehaviour
     }
 
     /// <summary>
-    /// Grants the product of the last PurchaseItem once the store has answered it paid: 0-7 coins,
+    /// Grants the product of the store's last answer once it is paid: 0-7 coins,
     /// 8-13 beans, 14-21 gems, 22-25 no ads, 26 double coin, 27-29 packs.
     /// </summary>
     public void PurchaseSuccsseCallBack()
@@ -149,14 +149,20 @@ public class CC_Interface : MonoBehaviour
     }
 
     /// <summary>
-    /// Grants again every non-consumable the store reports as owned.
+    /// Grants every non-consumable the store reports as owned and the save does not hold yet.
     /// </summary>
     public void RestorePurchase()
     {
         AppStore.Restore(ids =>
         {
+            bool ownsNoAds = PlayerPrefs.GetInt("keytimeForever", 0) == 1;
+            bool ownsDoubleCoin = PlayerPrefs.GetInt("iap_double", 0) == 1;
             foreach (int id in ids)
             {
+                if ((id == 25 && ownsNoAds) || (id == 26 && ownsDoubleCoin))
+                {
+                    continue;
+                }
                 productId = id;
                 isPaid = true;
                 PurchaseSuccsseCallBack();

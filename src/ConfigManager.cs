@@ -813,14 +813,26 @@ public class ConfigManager : MonoBehaviour
 		else if(id == 7)
 		{
 			Beans++;
-			uiManager.formcoins.CallVideoBean();
 			if(MissionVIP.instance.TimeWatchVideo < 10)
 			{
 				MissionVIP.instance.TimeWatchVideo++;
 			}
-			uiManager.formGiftReward.idGift = 4;
-			uiManager.formGiftReward.txt_Gift.text = "+1";
-			uiManager.formGiftReward.Open();
+			if(uiManager != null)
+			{
+				uiManager.formcoins.CallVideoBean();
+				uiManager.formGiftReward.idGift = 4;
+				uiManager.formGiftReward.txt_Gift.text = "+1";
+				uiManager.formGiftReward.Open();
+			}
+			else
+			{
+				GameManager _gameManager = GameManager.instance;
+				_gameManager.CountBeans = Beans;
+				_gameManager.formShops.CallVideoBean();
+				_gameManager.isWatchedEarnBean = true;
+				_gameManager.formShops.popInfor.strInfor = "Congratulations!\n You have received +1 Bean";
+				_gameManager.formShops.popInfor.Open();
+			}
 		}
 		else if(id == 8)
 		{

@@ -252,6 +252,14 @@ public class FormHome : FormBase
         UiManager.formBuySales.idTransHero = ConfigManager.instance.LvChar + 1;
         UiManager.formBuySales.Open();
     }
+    /// <summary>
+    /// The bundle buttons (lst_ObjPack 0 to 2) each open their own pack.
+    /// </summary>
+    public void OpenPack(int idPack)
+    {
+        UiManager.formPackIAP.idPack = idPack;
+        UiManager.formPackIAP.Open();
+    }
     IEnumerator DelayAniHero(float t)
     {
         yield return new WaitForSeconds(t);

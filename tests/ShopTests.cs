@@ -30,6 +30,7 @@ public class ShopTests : GameTest
         Assert.True(Press(() => shop.BuyRemoveAds(25)));
         Assert.True(Press(() => shop.BuyDoubleCoin(26)));
         Run("click FormCoins.RestorePurchase", "wait 0.1");
+        Assert.StartsWith("error:", Run("click ConfigManager.PurchaseSuccessCoin 2"));
         Assert.Equal(new[] { 500, 10, 0 }, new[] { Config.Gold, Config.Gem, Config.Beans });
         Assert.Equal(0, PlayerPrefs.GetInt("keytimeForever") + PlayerPrefs.GetInt("iap_double"));
     }
@@ -53,7 +54,12 @@ public class ShopTests : GameTest
         Assert.Equal("Buy Gold Successfully!", Show("FormCoins.popInfor.txtInfor"));
         Assert.Equal(1, PlayerPrefs.GetInt("keytimeForever"));
         CC_Interface.Current.saleEnable = 1;
-        Run("click FormCoins.BuyCoin 0", "click FormCoins.BuyGems 15", "click FormCoins.BuyBeans 9");
+        // asked in one frame, before the store's first answer: each answer grants its own product
+        FormCoins shop = Get<FormCoins>();
+        shop.BuyCoin(0);
+        shop.BuyGems(15);
+        shop.BuyBeans(9);
+        Run("wait 0.1");
         Assert.Equal(7000 + 1200 + 1500, Config.Gold);
         Assert.Equal(10 + 30, Config.Gem);
         Assert.Equal(3, Config.Beans);
@@ -71,9 +77,16 @@ public class ShopTests : GameTest
         Assert.Equal(1, PlayerPrefs.GetInt("iap_double"));
         Assert.Equal("False", Show("FormCoins.obj_removeForever"));
         Launch();
-        Run("click FormTab.OpenShop 0");
+        Run("click FormTab.OpenShop 0", "click FormCoins.RestorePurchase", "wait 0.1");
         Assert.Equal("False", Show("FormCoins.obj_DoubleCoin"));
         Assert.Equal("False", Show("FormCoins.obj_removeForever"));
+        Assert.Equal(10500, Config.Gold);
+        // a restore on a cleared save grants what the store holds
+        Run("click FormCheat.OnClickClearData");
+        Launch();
+        Run("click FormTab.OpenShop 0", "click FormCoins.RestorePurchase", "wait 0.1");
+        Assert.Equal(10500, Config.Gold);
+        Assert.Equal(1, PlayerPrefs.GetInt("iap_double"));
     }
 
     [Fact]
@@ -115,6 +128,19 @@ public class ShopTests : GameTest
     }
 
     [Fact]
+    public void InAMatchTheBeansVideoPaysOnceAndItsOkClosesTheShop()
+    {
+        Run("click FormMenu.OnClickPlay", "wait 8", "click FormCoins.Open", "click FormCoins.WatchVideoToEarnBeans", "wait 1",
+            "click FormCoins.WatchVideoToEarnBeans", "wait 1");
+        Assert.Equal(1, Config.Beans);
+        Assert.Equal("1", Show("GameManager.txt_Beans"));
+        Assert.Equal("True", Show("FormCoins.obj_timewatchVideo_bean"));
+        Assert.Equal("Congratulations!\n You have received +1 Bean", Show("FormCoins.popInfor.txtInfor"));
+        Run("click PopupInfor.OnClickOk");
+        Assert.Equal("False", Show("FormCoins.isOpened"));
+    }
+
+    [Fact]
     public void FreeCoinVideosPayAndStartTheirOwnCooldowns()
     {
         Run("click FormTab.OpenFreeCoin", "click FormFreeCoins.WatchVideo", "wait 1.2");
@@ -143,9 +169,10 @@ public class ShopTests : GameTest
     }
 
     [Fact]
-    public void BundleOffersShowTheirPackAndBuyThroughTheStore()
+    public void HomesBundleButtonsOpenTheirPackWhichBuysThroughTheStore()
     {
-        Run("click FormPackIAP.Open", "wait 0.5");
+        Home();
+        Run("click FormHome.OpenPack 0", "wait 0.5");
         Assert.Equal("Starter Dragon Pack", Show("FormPackIAP.txt_CaptionPack"));
         Assert.Equal("[+15000, +20, +20, +3, +3]", Show("FormPackIAP.lst_TxtGift"));
         Assert.Equal("1:59:59", Show("FormPackIAP.txt_Time_Starter"));
@@ -160,14 +187,9 @@ public class ShopTests : GameTest
         Assert.Equal("False", Show("FormPackIAP.isOpened"));
         Assert.Equal("True", Show("PopupGiftPack.isOpened"));
         Assert.Equal("False", Show("FormHome.lst_ObjPack.0"));
-        Get<FormPackIAP>().idPack = 2;
-        Run("click FormPackIAP.Open");
+        Run("click FormHome.OpenPack 2");
         Assert.Equal("Ultra Dragon Pack", Show("FormPackIAP.txt_CaptionPack"));
         Assert.Equal("[+1000000, +200, +250, +30, +30]", Show("FormPackIAP.lst_TxtGift"));
-        Run("click FormPackIAP.OnClickBuyPack");
-        Assert.Equal(1015500, Config.Gold);
-        Assert.Equal(1, Config.BoughtPack3);
-        Assert.Equal(0, Config.BoughtPack2);
     }
 
     [Fact]

@@ -38,7 +38,8 @@ public static class SceneFill
         + "FormEndGame.img_Notify -,GameManager.formInfor -,GameManager.btn_SaleHeroes -,FormInfor.obj_NotEnoughMana -,"
         + "EventAnimator.obj_Eff -,PlayerView.eff_khienbaove -,PlayerView.eff_TuSkill -,PlayerView.obj_Tutorial -,"
         + "FormHome.notifi_Vip -,FormHome.notifi_daily -,FormHome.notifi_archivement -,FormHome.pn_runSetting -,"
-        + "FormHome.img_FakeBack -,ItemGift.eff_ -,ItemGift.img_Gifted -,RewardSystem.txt_X2 -";
+        + "FormHome.img_FakeBack -,ItemGift.eff_ -,ItemGift.img_Gifted -,RewardSystem.txt_X2 -,"
+        + "PopupRemoveDown.btnFreeVip -";
 
     /// <summary>Asset arrays (sprites, clips) left empty hold this many nulls.</summary>
     const int AssetSlots = 16;

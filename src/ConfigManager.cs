@@ -530,6 +530,7 @@ public class ConfigManager : MonoBehaviour
 		CountMatchLoseShowPack3 = PlayerPrefs.GetInt (UIConstant.GlobalData.countLosePack3);
 
 		indexOpenMenu = PlayerPrefs.GetInt ("indexOpenMenu", 0);
+		FreeRemovedown = PlayerPrefs.GetInt ("freeRemoveDown", 0);
 
 		// New players start with 500 gold and 10 gems. Setting Gold, Gem and Beans also refreshes
 		// the UI: the menu's tab bar when a UIManager is loaded, else the GameManager's.

@@ -733,6 +733,8 @@ public class GameManager : cfxNotificationIntegratedReceiver
 				formEndGame.btn_VideoCoin.gameObject.SetActive (false);
 			}
 			AddDoubleCoins ();
+			// The stage popup's x2 video doubles only this match.
+			configManager.isDoubleRewarded = false;
 		}
 	}
 

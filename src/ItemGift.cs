@@ -12,12 +12,14 @@ public class ItemGift : MonoBehaviour
     public GameObject img_Gifted;
 
     /// <summary>
-    /// Pays the day's reward and records that today's gift is claimed.
+    /// Pays the day's reward, double from the second week on (the x2 badge), and records that
+    /// today's gift is claimed.
     /// </summary>
     public void ClaimOn()
     {
-        ConfigManager.instance.Gold += gold;
-        ConfigManager.instance.Gem += gem;
+        int times = 1 + PlayerPrefs.GetInt("nextWeek_DailyDay", 0);
+        ConfigManager.instance.Gold += gold * times;
+        ConfigManager.instance.Gem += gem * times;
         PlayerPrefs.SetInt(UIConstant.GlobalData.gifted_Day, 1);
     }
 

@@ -175,9 +175,15 @@ public class PopupRemoveDown : PopupBase {
 
 	IEnumerator delayClose()
 	{
-		// Waits 0.7 s so the fly-text animation can play before the map is shown.
+		// Waits 0.7 s so the fly-text animation can play before the map is shown. A stage popup
+		// already open is drawn again for the level kept.
 		yield return new WaitForSeconds (0.7f);
-		UIManager.instance.formStoryPlay.ShowMapPlay();
+		FormStoryPlay story = UIManager.instance.formStoryPlay;
+		story.ShowMapPlay();
+		if (story.popupLevel.isOpened) {
+			story.popupLevel.Close ();
+			story.LoadDataBossLevel (config.LevelCurrent);
+		}
 		Close ();
 	}
 

@@ -89,21 +89,27 @@ public class UIManager : MonoBehaviour
 
     /// <summary>
     /// On the first start of a new day the daily tasks and their counters start again and the
-    /// 7-day gift panel shows itself again. The panel's day count is loaded here, as home reads it
-    /// before the hidden panel's first Awake.
+    /// 7-day gift panel shows itself again; after all seven gifts, a new week starts at day 1 with
+    /// the x2 badge. The panel's day count is loaded here, as home reads it before the hidden
+    /// panel's first Awake.
     /// </summary>
     void CheckNewDay()
     {
         int today = DateTime.Today.Year * 1000 + DateTime.Today.DayOfYear;
-        formGiftDay.GetComponent<RewardSystem>().countGifted = PlayerPrefs.GetInt(RewardSystem.key_data_daily_gift, 0);
         if (PlayerPrefs.GetInt(keyDay, today) != today)
         {
             formDailyReward.configManager = ConfigManager.instance;
             formDailyReward.ResetDaily();
             PlayerPrefs.DeleteKey(ShadowWarriors2.Data.DailyrewardFactory.KEY);
             PlayerPrefs.SetInt(UIConstant.GlobalData.gifted_Day, 0);
+            if (PlayerPrefs.GetInt(RewardSystem.key_data_daily_gift, 0) == 7)
+            {
+                PlayerPrefs.SetInt(RewardSystem.key_data_daily_gift, 0);
+                PlayerPrefs.SetInt("nextWeek_DailyDay", 1);
+            }
         }
         PlayerPrefs.SetInt(keyDay, today);
+        formGiftDay.GetComponent<RewardSystem>().countGifted = PlayerPrefs.GetInt(RewardSystem.key_data_daily_gift, 0);
     }
 
     public void PlaySoundClick()

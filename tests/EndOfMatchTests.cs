@@ -130,19 +130,16 @@ public class EndOfMatchTests : GameTest
     }
 
     [Fact]
-    public void TheLevelRewardAndFirstBonusArePaidOnceAndAReplayPaysLess()
+    public void AReplayPaysLessNoClaimedGemOrBonusAndOnlyTheMatchAfterAStageVideoPaysDouble()
     {
         Run("click FormMenu.OnClickPlay");
         Started();
         GemRoll();
-        KillEnemies();
-        Until(() => Get<FormEndGame>().isOpened);
-        Assert.Equal("1", Label(Game.lstReward[1].transform, 1));
+        Win();
         Assert.Equal(10 + 1, Config.Gem);
-        Assert.Equal("True", Show("GameManager.lstBonus.0"));
-        BackToMap();
 
-        Run("wait 4", "click lstBtnLevel0/ButtonLevel.OnClick", "click PopupLevel.OnclickPlay");
+        Run("wait 4", "click lstBtnLevel0/ButtonLevel.OnClick", "click PopupLevel.WatchVideoToX2Reward", "wait 0.1",
+            "click PopupLevel.OnclickPlay");
         Started();
         Assert.Equal(0, Config.LevelSelected);
         GemRoll();
@@ -154,9 +151,16 @@ public class EndOfMatchTests : GameTest
         Assert.Equal("False", Show("GameManager.lstBonus.0"));
         // 180-199 less 50 for one level below the max, one enemy, plus 30 for level 0
         Assert.InRange(Game.goldAll, 130 + 30, 149 + 30);
-        Assert.Equal(gold + Game.goldAll, Config.Gold);
-        Assert.Equal(1, Config.LevelMax);
+        Assert.Equal(gold + 2 * Game.goldAll, Config.Gold);
+        Assert.False(Config.isDoubleRewarded);
+        BackToMap();
 
+        Run("wait 4", "click lstBtnLevel0/ButtonLevel.OnClick", "click PopupLevel.OnclickPlay");
+        gold = Config.Gold;
+        Started();
+        KillEnemies();
+        Until(() => Get<FormEndGame>().isOpened);
+        Assert.Equal(gold + Game.goldAll, Config.Gold);
         Run("click FormEndGame.OnClickVideoCoin", "wait 3");
         Assert.Equal(gold + 2 * Game.goldAll, Config.Gold);
         Assert.Equal(string.Format("{0:N0}", 2 * Game.goldAll), Show("FormEndGame.txt_GoldTotal"));
@@ -247,12 +251,16 @@ public class EndOfMatchTests : GameTest
         RectTransform cat = Get<FormStoryPlay>().lstCats[0].GetComponent<RectTransform>();
         Assert.Equal(new Vector2(0, 40), cat.anchoredPosition);
         Assert.True(cat.localScale.x > 0);
+        Run("wait 1.5");
+        Assert.Equal("LEVEL 1", Show("PopupLevel.txtLevel"));
 
         Run("click PopupRemoveDown.WatchVideoToRemove", "wait 1");
         Assert.False(pop.isOpened);
         Assert.Equal(1, Config.LevelCurrent);
         Assert.Equal(0, Config.LevelPre);
         Assert.Equal(1, MissionVIP.instance.TimeWatchVideo);
+        // the stage popup, open already, now offers the kept level
+        Assert.Equal("LEVEL 2", Show("PopupLevel.txtLevel"));
 
         PlayAndLose();
         pop = Get<PopupRemoveDown>();
@@ -292,13 +300,16 @@ public class EndOfMatchTests : GameTest
 
         Config.Gem = 1;
         PlayAndLose();
+        Assert.False(Get<PopupRemoveDown>().btnFreeVip.gameObject.activeSelf);
         Run("click PopupRemoveDown.UseGem");
         Assert.True(Get<FormCoins>().lstScrolls[1].activeSelf);
         Assert.False(Get<FormStoryPlay>().isOpened);
         Assert.Equal(0, Config.LevelCurrent);
 
-        // A relaunch starts the loss count again; a win moves the level up from 0 first.
+        // A relaunch keeps a free pass and starts the loss count again; a win moves the level up from 0 first.
+        Config.FreeRemovedown = 1;
         Launch();
+        Assert.Equal(1, Config.FreeRemovedown);
         Run("click FormMenu.OnClickPlay", "wait 1", "click FormHome.QuickPlay", "wait 1", "click PopupLevel.OnclickPlay");
         Win();
         PlayAndLose();

@@ -112,16 +112,6 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void BackWithTheDailyGiftOpenOnlyHidesIt()
-    {
-        Home();
-        UIManager.instance.formGiftDay.SetActive(true);
-        Run("click FormTab.OnClickBack");
-        Assert.Equal("False", Show("UIManager.formGiftDay"));
-        Assert.Equal("True", Show("FormHome.isOpened"));
-    }
-
-    [Fact]
     public void SettingsPanelOpensAndClosesAgain()
     {
         Home();

@@ -32,6 +32,12 @@ public static partial class Scenes
         view.obj_LstPlayer = Obj("Players", null);
         view.obj_LstEnemy = Obj("Enemies", null);
         view.lstPrefabEnemy = Enumerable.Range(0, 4).Select(Enemy).ToArray();
+        view.lstPrefabItem = new[] { "item_rgcoin", "item_rgmana", "item_rghealth", "item_rgall", "item_khien" }.Select(t =>
+        {
+            GameObject item = Obj(t, null, typeof(BoxCollider2D));
+            item.tag = t;
+            return SceneFill.Prefab(item);
+        }).ToArray();
 
         GameObject player = view.thePlayer = Obj("Player", view.obj_LstPlayer.transform,
             typeof(PlayerView), typeof(SkeletonAnimation), typeof(HandlerPlayer), typeof(CapsuleCollider2D));
@@ -72,7 +78,7 @@ public static partial class Scenes
             Dragon("skill_dragon", "player_skillspecial1"), Dragon("skill_kame", "player_skillspecial2"), Final() };
         skill.lstSkillSongoku = skill.lstSkillVegeta = hero;
         skill.lstSkillEnemy1 = new[] { Shot("enemy_single", "enemy_skillsingle", true),
-            SceneFill.Prefab(Fx("enemy_points", "enemy_skillspecial")), Shot("enemy_down", "enemy_skillmulti", true) };
+            Beam(), Shot("enemy_down", "enemy_skillmulti", true) };
         skill.lstEffHit_Goku = new[] { Effect("hit_0"), Effect("hit_1"), Effect("hit_dead") };
         skill.eff_transformKid = Effect("eff_transform");
         skill.eff_Teleport = Effect("eff_teleport");
@@ -110,6 +116,15 @@ public static partial class Scenes
     {
         GameObject go = Fx(name, tag, typeof(DragonSkillShot));
         go.GetComponent<DragonSkillShot>().isForBoss = boss;
+        return SceneFill.Prefab(go);
+    }
+
+    /// <summary>The enemy's beam: Enemy_Special1 draws the line of its second child and slides its collider.</summary>
+    static GameObject Beam()
+    {
+        GameObject go = Fx("enemy_points", "enemy_skillspecial", typeof(Enemy_Special1));
+        go.GetComponent<Enemy_Special1>().boxColl = go.GetComponent<BoxCollider2D>();
+        SceneFill.Kids(go.GetComponent<Enemy_Special1>(), null, typeof(LineRenderer));
         return SceneFill.Prefab(go);
     }
 

@@ -3,7 +3,8 @@ using UnityEngine;
 /// <summary>
 /// An enemy: hero skill effects that touch it (tag "player_...", damage on the effect's
 /// InforDameSkill or its parent's) lower its health, its HPBar and GameView.HealthEnemy. At zero it
-/// leaves; the last of a wave brings the next wave, the last of the match ends it as a win.
+/// leaves and drops an item inside the hero's bounds; the last of a wave brings the next wave, the
+/// last of the match ends it as a win.
 /// </summary>
 public class EnemyView : MonoBehaviour
 {
@@ -54,6 +55,9 @@ public class EnemyView : MonoBehaviour
         }
         transform.SetParent(null);
         Destroy(gameObject);
+        Vector3 pos = transform.position;
+        gameView.gameManager.InstanceCoins(gameView.lstPrefabItem[Random.Range(0, gameView.lstPrefabItem.Length)],
+            new Vector3(Mathf.Clamp(pos.x, gameView.xMin, gameView.xMax), Mathf.Clamp(pos.y, gameView.yMin, gameView.yMax), 0), 0, 10);
         if (gameView.obj_LstEnemy.transform.childCount > 0)
         {
             return;

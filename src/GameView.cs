@@ -21,6 +21,8 @@ public class GameView : MonoBehaviour
     public GameObject obj_LstEnemy;
     /// <summary>Enemy prefabs (EnemyView, AIStates, Collider2D) by enemy id.</summary>
     public GameObject[] lstPrefabEnemy;
+    /// <summary>Item prefabs (tag "item_...", Collider2D) of which a defeated enemy drops one.</summary>
+    public GameObject[] lstPrefabItem;
 
     [Header("HERO")]
     public float healthHero = 1000;

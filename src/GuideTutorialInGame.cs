@@ -22,7 +22,8 @@ public class GuideTutorialInGame : FormBase
 
     public void OnClickNext()
     {
-        idGuide++;
+        // A hero that has already transformed skips the transform step.
+        idGuide += idGuide == 5 && GameView.instance.playerView.isTransform ? 2 : 1;
         if (idGuide >= lstGuide.Length)
         {
             PlayerPrefs.SetInt("tutorial_trans", 1);

@@ -127,6 +127,18 @@ public class MatchTests : GameTest
     }
 
     [Fact]
+    public void AnEarlyTransformSkipsTheTransformStepAndTheGuideStillEnds()
+    {
+        Play(guide: true);
+        Run("wait 4", "click GuideTutorialInGame.OnClickNext", "click GuideTutorialInGame.OnClickNext", "click GuideTutorialInGame.OnClickNext",
+            "click ButtonTransform.OnClickSkill", "wait 1.1", "touch 640 360", "wait 0.5", "release", "wait 2.5",
+            "click GuideTutorialInGame.OnClickNext", "click ButtonAtkMelee.OnClickSkill", "wait 2.5", "click GuideTutorialInGame.OnClickNext");
+        Assert.Equal("You are ready. Defeat the enemies!", Show("GuideTutorialInGame.txt_Guide"));
+        Run("click GuideTutorialInGame.OnClickNext");
+        Assert.Equal(1, PlayerPrefs.GetInt("tutorial_trans"));
+    }
+
+    [Fact]
     public void EachSkillButtonSpendsItsManaPlaysItsAnimationAndLaunchesItsDamage()
     {
         Play(93);
@@ -205,6 +217,7 @@ public class MatchTests : GameTest
         Run("click ButtonAtkMelee.OnBlock 0");
         Strike();
         Assert.Equal(health - 15, View.Health);
+        Assert.Equal("(-4.20, 0.00)", Show("Enemy_Special1.boxColl.offset"));
         Assert.Equal(View.Health / 1200, Get<FormInfor>().img_HealthPL.fillAmount, 4);
         Drop("item_khien");
         Assert.Equal("True", Show("PlayerView.isShield"));
@@ -218,24 +231,28 @@ public class MatchTests : GameTest
     [Fact]
     public void ItemsRefillOrPayManaRegeneratesAndDeathBringsSlowMotionAndTheLoss()
     {
-        Play();
+        Play(2);
         Run("wait 3.6");
         GameView view = View;
         Press<ButtonSingleSkill>();
-        Strike();
-        Assert.Equal(1185, view.Health);
+        view.Health = 1000;
         Drop("item_rghealth");
         Assert.Equal(1200, view.Health);
         Assert.True(view.Mana < 600);
         Drop("item_rgmana");
         Assert.Equal(600, view.Mana);
         Press<ButtonSingleSkill>();
-        Strike();
+        view.Health = 1000;
         Drop("item_rgall");
         Assert.Equal(new[] { 1200f, 600f }, new[] { view.Health, view.Mana });
-        Drop("item_rgcoin");
-        Assert.Equal(530, Config.Gold);
-        Assert.Equal("530", Show("GameManager.txt_Gold"));
+        // A defeated enemy drops an item (seed 14: the first roll is 0, the coin) in the hero's reach; a touch picks it up.
+        Random.InitState(14);
+        Run("click EnemyView.TakeDamage 1000", "wait 0.1");
+        Assert.Equal("(1.89, 0.00, 0.00)", Show("item_rgcoin(Clone)/BoxCollider2D.transform.position"));
+        Run("touch 1000 360", "wait 1.5", "release");
+        Assert.StartsWith("error: no item_rgcoin", Show("item_rgcoin(Clone)/BoxCollider2D.transform.position"));
+        Assert.Equal(630, Config.Gold);
+        Assert.Equal("630", Show("GameManager.txt_Gold"));
 
         Run("wait 0.6");
         Assert.Equal(60, Press<ButtonSingleSkill>());

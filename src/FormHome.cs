@@ -203,8 +203,8 @@ public class FormHome : FormBase
             }
 
         }
-        // If the tab blocker is already up, input on this form and the tab bar comes back after
-        // 0.5 s.
+        // If the tab blocker is already up, input on this form and the tab bar comes back and the
+        // blocker hides after 0.5 s.
         if (UiManager.img_HideTabs.gameObject.activeInHierarchy)
         {
             StartCoroutine(DelayOpenblockform());
@@ -244,7 +244,7 @@ public class FormHome : FormBase
         yield return new WaitForSeconds(0.5f);
         cgForm.blocksRaycasts = true;
         UiManager.formTab.cgForm.blocksRaycasts = true;
-        UiManager.img_HideTabs.gameObject.SetActive(true);
+        UiManager.img_HideTabs.gameObject.SetActive(false);
     }
     public void OpenBuySaleHeroes()
     {

@@ -6,7 +6,7 @@ using UnityEngine.UI;
 public class FormLoadingGame : FormBase
 {
     public bool isLoadingScene;
-    public string nameSceneWantLoad;
+    public string nameSceneWantLoad = "Menu";
 
     public Text txt_Dot;
 
@@ -22,7 +22,7 @@ public class FormLoadingGame : FormBase
         if (isLoadingScene)
         {
             // Loading starts only when isLoadingScene is set, and begins after a one-second wait.
-            StartCoroutine(loadAsync("Menu"));
+            StartCoroutine(loadAsync(nameSceneWantLoad));
         }
     }
     private void OnEnable()

@@ -36,6 +36,7 @@ public class PopupGift : PopupBase
         else
         {
             img_title.overrideSprite = lstSprTitle[1];
+            lstGift_3.SetActive(false);
         }
     }
     public override void Close()

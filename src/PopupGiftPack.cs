@@ -23,12 +23,13 @@ public class PopupGiftPack : PopupBase
     }
     public override void Close()
     {
-        // Frames and the OK button are hidden on close so the next Open replays the reveal from an
-        // empty state.
+        // Frames, the no-ads badge and the OK button are hidden on close so the next Open replays
+        // the reveal from an empty state.
         for (int i = 0;i<lst_ImgFrame.Length;i++)
         {
             lst_ImgFrame[i].gameObject.SetActive(false);
         }
+        img_Noads.gameObject.SetActive(false);
         buttonOk.gameObject.SetActive(false);
         base.Close();
     }

@@ -47,21 +47,21 @@ public class PopupInfor : PopupBase
             {
                 // The first open form decides the message; if no form matches, the previous text
                 // stays.
-                if (UIManager.instance.formcoins.isOpened)
+                if (uiManager.formcoins.isOpened)
                 {
                     strInfor = UIConstant.GlobalData.buy_goldSuccess;
                 }
-                else if (UIManager.instance.formShop.isOpened)
+                else if (uiManager.formShop.isOpened)
                 {
                     // Shows the level after ConfigManager.instance.LvChar, so LvChar 2 reads "SSJ
                     // 3".
                     strInfor = "Congratulations!\n SSJ " + (ConfigManager.instance.LvChar + 1) + " has Unlocked";
                 }
-                else if (UIManager.instance.formAchievement.isOpened || UIManager.instance.formDailyReward.isOpened)
+                else if (uiManager.formAchievement.isOpened || uiManager.formDailyReward.isOpened)
                 {
                     strInfor = UIConstant.GlobalData.RewardAchievementSuccess;
                 }
-                else if (UIManager.instance.formFreeCoins.isOpened)
+                else if (uiManager.formFreeCoins.isOpened)
                 {
                     strInfor = UIConstant.GlobalData.RewardedVideo;
                 }

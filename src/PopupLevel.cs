@@ -270,8 +270,7 @@ public class PopupLevel : PopupBase
     IEnumerator RandomTips()
     {
         readXml = new ReadXML("Xml/tiplocation", -1);
-        // Languages not listed here keep the previous idLanguage, which starts at 0 on a fresh
-        // instance and so selects the first attribute.
+        // Languages not listed here get the English tips.
         if (Application.systemLanguage == SystemLanguage.Vietnamese)
         {
             idLanguage = 0;
@@ -295,6 +294,10 @@ public class PopupLevel : PopupBase
         else if (Application.systemLanguage == SystemLanguage.German)
         {
             idLanguage = 5;
+        }
+        else
+        {
+            idLanguage = 1;
         }
 
         int i = 0;
@@ -354,9 +357,7 @@ public class PopupLevel : PopupBase
             // maps that range onto 0..1; for example raw 0.45 shows as 50%.
             progress = Mathf.Clamp01(operation.progress / 0.9f);
             txt_Percent.text = string.Empty + (int) (progress * 100f) + "%";
-            // The fill grows by the whole progress value each frame rather than being set to it,
-            // so the bar reaches full well before loading ends; Image clamps fillAmount to 0..1.
-            img_Run.fillAmount += progress;
+            img_Run.fillAmount = progress;
             // Yielding a bool waits one frame, the same as yielding null; the loop checks isDone
             // again on the next frame.
             yield return operation.isDone;
@@ -642,8 +643,7 @@ public class PopupLevel : PopupBase
     }
 
     /// <summary>
-    /// Resets enemy images so the next RenderItem starts with no layout visible. lstImgEnemy4 is
-    /// not included here.
+    /// Resets enemy images so the next RenderItem starts with no layout visible.
     /// </summary>
     public void FinishingClose()
     {
@@ -663,6 +663,14 @@ public class PopupLevel : PopupBase
                 img.gameObject.SetActive(false);
             }
         }
+
+        foreach (Image img in lstImgEnemy4)
+        {
+            if (img.gameObject.activeInHierarchy)
+            {
+                img.gameObject.SetActive(false);
+            }
+        }
     }
 
     public void ClosePopup()
@@ -672,8 +680,7 @@ public class PopupLevel : PopupBase
 
     /// <summary>
     /// Maps a zero-based level to a recommended tier from 2 to 20, one tier for every four levels.
-    /// Hero 1 starts tier 3 at level 5 and hero 2 starts it at level 4. The first check catches
-    /// level 4 for hero 2 first, so level 4 still gets tier 2 there. For any other hero the
+    /// Hero 1 starts tier 3 at level 5 and hero 2 starts it at level 4. For any other hero the
     /// previous value is left unchanged.
     /// </summary>
     public void CheckRecommendPower(int level)
@@ -759,7 +766,7 @@ public class PopupLevel : PopupBase
         }
         else if (configManager.IndexHero == 2)
         {
-            if (level < 5)
+            if (level < 4)
             {
                 index_SSJRecommend = 2;
             }

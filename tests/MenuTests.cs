@@ -158,6 +158,9 @@ public class MenuTests : GameTest
         Assert.Equal("[+100, +2, +0]", Show("PopupGift.lstTextGift"));
         Run("click PopupGift.Close");
         Assert.False(gift.isOpened || gift.gameObject.activeSelf);
+        gift.isGiftDaily = true;
+        Run("click PopupGift.Open");
+        Assert.False(gift.lstGift_3.activeSelf);
     }
 
     [Fact]

@@ -95,8 +95,22 @@ public class StoryTests : GameTest
         Assert.InRange(Config.rewardCoin, Coin(180, 3f) - 150, Coin(199, 3f) - 150);
         Assert.Equal("False", Show("PopupLevel.img_GiftFirstBonus.gameObject"));
 
+        // level 9 has four enemies; the next one-enemy level shows none of them
+        Run("click PopupLevel.ClosePopup");
+        story.lstBtnLevel[9].OnClick();
+        Run("click PopupLevel.ClosePopup");
         story.lstBtnLevel[0].OnClick();
         Assert.Equal(Color.green, Get<PopupLevel>().txt_YourSSj.color);
+        Assert.DoesNotContain(Get<PopupLevel>().lstImgEnemy4, i => i.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void TipsOfAnUnlistedLanguageAreInEnglish()
+    {
+        Environment.SetEnvironmentVariable("GAME_LANGUAGE", "French");
+        Home(0);
+        Run("click FormHome.QuickPlay", "click PopupLevel.OnclickPlay", "wait 1.5");
+        Assert.Contains(Show("PopupLevel.txt_Tips"), Tips("textE"));
     }
 
     [Fact]

@@ -367,9 +367,9 @@ public class FormCoins : FormBase
                     UnbiasedTime.Instance.Now().AddSeconds(this.countdownTime_Video_Gems).ToString());
     }
 
-    void OnApplicationPause(bool isFocus)
+    void OnApplicationPause(bool isPause)
     {
-        if (isFocus)
+        if (!isPause)
         {
             this.InitTimer();
         }

@@ -220,7 +220,7 @@ public class FormDailyReward : FormBase
             // button state and colours it had before.
             txt_DescGold.text = string.Empty + data.GiftReward;
             //image
-            img_Type.overrideSprite = data.GiftReward >= 100 ? lstSprType[0] : lstSprType[1];
+            img_Type.overrideSprite = data.GiftReward >= 50 ? lstSprType[0] : lstSprType[1];
             //button claim
             if (data.IsClaim == 1)
             {
@@ -230,6 +230,11 @@ public class FormDailyReward : FormBase
                 objButon.GetComponent<Image>().overrideSprite = spr_TypeOfSttBt[2];
                 txt_StateButton.gameObject.SetActive(false);
                 objButon.transform.GetChild(1).GetComponent<Button>().interactable = false;
+            }
+            else
+            {
+                objImgTick.SetActive(false);
+                txt_StateButton.gameObject.SetActive(true);
             }
         }
     }

@@ -372,6 +372,8 @@ public class FormTab : FormBase
         if (uimanager != null)
         {
             uimanager.PlaySoundClick();
+            // While the wheel spins, the whole request is dropped before any form is closed.
+            if (uimanager.formluckyWheel.isOpened && uimanager.formluckyWheel.isPlaying) return;
             uimanager.formcoins.indexOpenTab = id;
             uimanager.formcoins.currentTabIndex = 2;
             {
@@ -477,9 +479,9 @@ public class FormTab : FormBase
             {
                 return;
             }
-            // Free coins cannot be opened from the story map. The press only plays the click
-            // sound.
-            if (uimanager.formStoryPlay.isOpened)
+            // Free coins cannot be opened from the story map or while the wheel spins. The press
+            // only plays the click sound.
+            if (uimanager.formStoryPlay.isOpened || (uimanager.formluckyWheel.isOpened && uimanager.formluckyWheel.isPlaying))
             {
                 return;
             }
@@ -522,8 +524,7 @@ public class FormTab : FormBase
                     }
                     if (uimanager.formluckyWheel.isOpened)
                     {
-                        // As in OpenShop, a spinning wheel blocks the switch, and the light image
-                        // stays switched on.
+                        // As in OpenShop, a spinning wheel blocks the switch.
                         if (uimanager.formluckyWheel.isPlaying) return;
                         uimanager.formFreeCoins._selectedTabIndex = 1;
                         uimanager.formluckyWheel.Close();

@@ -36,6 +36,7 @@ public class PopupRemoveDown : PopupBase {
 			btnVideo.interactable = true;
 			btnCancel.gameObject.SetActive(false);
 			btnUseCoin.gameObject.SetActive(true);
+			btnUseCoin.interactable = true;
 			img_Coin.gameObject.SetActive(true);
 			txt_Coin.text = "" + Utils.ConvertToMoneyString(config.Gold.ToString ());
 			btnUseGem.gameObject.SetActive(false);
@@ -53,6 +54,7 @@ public class PopupRemoveDown : PopupBase {
 			}
 			else
             {
+                btnFreeVip.gameObject.SetActive(false);
                 btnUseGem.gameObject.SetActive(true);
                 btnUseGem.interactable = true;
                 btnCancel.gameObject.SetActive(true);
@@ -118,6 +120,7 @@ public class PopupRemoveDown : PopupBase {
 		if(config.Gold>=2000)
 		{
             config.Gold -= 2000;
+            btnUseCoin.interactable = false;
             txt_Coin.text = "" + Utils.ConvertToMoneyString(config.Gold.ToString ());
             if (config.LevelPre > config.LevelCurrent) {
                 config.LevelCurrent = config.LevelPre;

@@ -68,10 +68,10 @@ public class RewardSystem : MonoBehaviour {
 			PlayerPrefs.SetInt (key_start_year, DateTime.Today.Year);
 		}
 
-		day_start = PlayerPrefs.GetInt (key_start_day);
-		day_current = DateTime.Today.DayOfYear;
+		day_start = PlayerPrefs.GetInt (key_start_year) * 1000 + PlayerPrefs.GetInt (key_start_day);
+		day_current = DateTime.Today.Year * 1000 + DateTime.Today.DayOfYear;
 
-		// Only the day of the year is compared.
+		// The year and the day of the year are compared, so a new year is a later day.
 		if (day_current == day_start) {
 
 			// The very first open claims day 1 at once.
@@ -117,6 +117,12 @@ public class RewardSystem : MonoBehaviour {
 
 			}
 		} else if(day_current > day_start) {
+			// After all seven days a new week starts at day 1 and pays double, as the badge shows.
+			if (countGifted >= 7) {
+				countGifted = 0;
+				nextWeek = 1;
+				PlayerPrefs.SetInt("nextWeek_DailyDay", 1);
+			}
 			countGifted++;
 
 			lstButton[countGifted-1].GetComponent<ItemGift>().ClaimOn();
@@ -142,6 +148,7 @@ public class RewardSystem : MonoBehaviour {
 				}
 			}
 			PlayerPrefs.SetInt(key_start_day,DateTime.Today.DayOfYear);
+			PlayerPrefs.SetInt(key_start_year,DateTime.Today.Year);
 			PlayerPrefs.SetInt(key_data_daily_gift,countGifted);
 		}
 	}

@@ -287,7 +287,9 @@ public class EndOfMatchTests : GameTest
     {
         FirstWin();
         PlayAndLose();
-        Run("click PopupRemoveDown.UseCoin", "wait 1");
+        Run("click PopupRemoveDown.UseCoin");
+        Assert.False(Get<PopupRemoveDown>().btnUseCoin.interactable);
+        Run("wait 1");
         Assert.Equal(600, Config.Gold);
         Assert.Equal(1, Config.LevelCurrent);
 

@@ -128,6 +128,19 @@ public class ShopTests : GameTest
     }
 
     [Fact]
+    public void ShopVideoCooldownTakesOffTheTimeSpentInTheBackground()
+    {
+        Home();
+        Run("click FormTab.OpenShop 0", "click FormCoins.WatchVideoToEarnCoins", "wait 1");
+        PlayerLoop.Pause(true);
+        // two minutes in the background: the saved end of the cooldown is now 178 s away
+        PlayerPrefs.SetString("Watchedvideo_Shop", DateTime.Now.AddSeconds(178).ToString());
+        PlayerLoop.Pause(false);
+        Run("wait 0.1");
+        Assert.StartsWith("0:02:5", Show("FormCoins.txt_TimeCoin"));
+    }
+
+    [Fact]
     public void InAMatchTheBeansVideoPaysOnceAndItsOkClosesTheShop()
     {
         Run("click FormMenu.OnClickPlay", "wait 8", "click FormCoins.Open", "click FormCoins.WatchVideoToEarnBeans", "wait 1",

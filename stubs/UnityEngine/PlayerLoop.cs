@@ -181,6 +181,12 @@ namespace UnityEngine
             PlayerPrefs.Save();
         }
 
+        /// The app goes to the background (true) or comes back (false).
+        public static void Pause(bool paused)
+        {
+            foreach (MonoBehaviour mb in FindAll<MonoBehaviour>()) if (mb.awoken && mb.go.activeInHierarchy) Call(mb, "OnApplicationPause", paused);
+        }
+
         public static List<T> FindAll<T>()
         {
             List<T> found = new List<T>();

@@ -33,6 +33,14 @@ public class RPS_minigame : MonoBehaviour
     {
         betCurrency = basicCurrency; //set basicBet when show popUp
         maxBetCurrency = myCurrency;
+        // The shown and the controller's stake follow. The controller sets current in Start, so
+        // on the first enable there is none yet and its stake stays 0 until a press.
+        betCurrencyText.text = betCurrency.ToString();
+        if (RPS_minigam_Controller.current != null)
+        {
+            if (TypeCurrency == typeCurrency.Coin) RPS_minigam_Controller.current.coinBet = betCurrency;
+            else RPS_minigam_Controller.current.gemBet = betCurrency;
+        }
     }
 
     // Update is called once per frame

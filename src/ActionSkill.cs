@@ -305,8 +305,12 @@ public class ActionSkill : MonoBehaviour {
 				} else {
 					// Without a damage component on the effect itself, its parent's InforDameSkill
 					// receives the damage.
-					dame = obj.transform.parent.GetComponent<InforDameSkill> ();
-					dame.GetDame (dameHit);
+					if (obj.transform.parent != null) {
+						dame = obj.transform.parent.GetComponent<InforDameSkill> ();
+					}
+					if (dame != null) {
+						dame.GetDame (dameHit);
+					}
 				}
 
 				break;

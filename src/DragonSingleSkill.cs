@@ -35,8 +35,9 @@ public class DragonSingleSkill : MonoBehaviour
 		yield return new WaitForSeconds(0.3f);
 		anim.Play("skill_dragon");
 		float wallR = Camera.main.transform.position.x + CameraShake.CAMERA_WIDTH / 2f + 6;
-		// GetChild throws if no enemy remains by now; the null check below does not cover that.
-		GameObject obj_Enemy = GameView.instance.obj_LstEnemy.transform.GetChild(0).gameObject;
+		// With no enemy left by now the dragon is recycled where it is.
+		Transform lstEnemy = GameView.instance.obj_LstEnemy.transform;
+		GameObject obj_Enemy = lstEnemy.childCount != 0 ? lstEnemy.GetChild(0).gameObject : null;
 		if(obj_Enemy!=null)
 		{
 			// Aims along the line from the dragon through the enemy, extended to 6 units past the
@@ -48,5 +49,7 @@ public class DragonSingleSkill : MonoBehaviour
 				gameObject.Recycle();
 			});
 		}
+		else
+			gameObject.Recycle();
 	}
 }

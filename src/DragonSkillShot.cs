@@ -48,7 +48,7 @@ public class DragonSkillShot : MonoBehaviour
 		{
 			obj_enemy = _gameView.obj_LstEnemy.transform.GetChild(0).gameObject;
 		}
-		if (_gameView.obj_LstPlayer.transform.GetChild(0).gameObject != null)
+		if (_gameView.obj_LstPlayer.transform.childCount > 0)
 		{
 			obj_Player = _gameView.obj_LstPlayer.transform.GetChild(0).gameObject;
 		}
@@ -144,7 +144,7 @@ public class DragonSkillShot : MonoBehaviour
 			}
 			else
 			{
-				ypos = Utils.GetYInVectorIntoTwoPoint (_gameView.playerView.transform.position, _gameView.lstPosEnemy[0], _gameView.lstPosEnemy[0].x);
+				ypos = Utils.GetYInVectorIntoTwoPoint (_gameView.playerView.transform.position, _gameView.lstPosEnemy[0], _gameView.lstPosEnemy[0].x + 4);
 				posNew = new Vector3 (_gameView.lstPosEnemy[0].x + 4, ypos);
 			}
 			timeMoveDir = 0.05f;
@@ -158,7 +158,7 @@ public class DragonSkillShot : MonoBehaviour
 			}
 			else
 			{
-				float ypos = Utils.GetYInVectorIntoTwoPoint (trans.position, _gameView.lstPosEnemy[2], _gameView.lstPosEnemy[2].x);
+				float ypos = Utils.GetYInVectorIntoTwoPoint (trans.position, _gameView.gameManager.posStartPlayer, _gameView.gameManager.posStartPlayer.x - 4);
 				posNew = new Vector3 (_gameView.gameManager.posStartPlayer.x - 4, ypos);
 			}
 			timeMoveDir = 0.02f;

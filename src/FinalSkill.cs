@@ -32,9 +32,9 @@ public class FinalSkill : MonoBehaviour
         yield return new WaitForSeconds(1);
         isStartFight = false;
 
-        // Target enemy is taken once; GetChild throws if none exists, which the catch below does
-        // not reach.
-        GameObject obj_Enemy = GameView.instance.obj_LstEnemy.transform.GetChild(0).gameObject;
+        // Target enemy is taken once; with none left the volley ends at once.
+        Transform lstEnemy = GameView.instance.obj_LstEnemy.transform;
+        GameObject obj_Enemy = lstEnemy.childCount > 0 ? lstEnemy.GetChild(0).gameObject : null;
         float wallR_atk4 = Camera.main.transform.position.x + CameraShake.CAMERA_WIDTH / 2f + 3;
 
         // Fires one ball every 0.25 s toward 3 units past the right screen edge along the

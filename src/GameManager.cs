@@ -186,8 +186,8 @@ public class GameManager : cfxNotificationIntegratedReceiver
 		}
 		else if (Time.timeScale < 1.0f)
 		{
-			// This can overshoot 1 by up to one frame's step, and nothing here clamps it back.
-			Time.timeScale += Time.unscaledDeltaTime * 5.0f;
+			// The last step stops at 1 rather than overshooting it.
+			Time.timeScale = Mathf.Min(1.0f, Time.timeScale + Time.unscaledDeltaTime * 5.0f);
 		}
 
 		if (!isEndGame && !gameView.isChangeMap) {
@@ -258,9 +258,8 @@ public class GameManager : cfxNotificationIntegratedReceiver
 		{
 			if (temp != 0)
 			{
-				// Health is set to a times (remainder + 1), not to a segment boundary. 600 becomes
-				// 250 * 101, which is above the maximum.
-				temp += 1;
+				// Health rises to the top of its segment: 600 becomes 250 * 3 = 750.
+				temp = (int)(gameView.HealthEnemy / a) + 1;
 				gameView.HealthEnemy = a * (temp);
 			}
 			else

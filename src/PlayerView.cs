@@ -153,7 +153,8 @@ public class PlayerView : cfxNotificationIntegratedReceiver
 
             // Only the first two touches count, and the last one left of WallR wins. A touch in
             // the blocked corner aborts the step even if another touch qualifies. If none
-            // qualifies, indexTouch keeps its earlier value.
+            // qualifies, the first touch is used.
+            indexTouch = 0;
             for (int i = 0; i < Input.touchCount; i++)
             {
                 if (i < 2)
@@ -192,7 +193,7 @@ public class PlayerView : cfxNotificationIntegratedReceiver
             if (isMoving)
             {
 
-                if (!Mathf.Approximately(trans.position.magnitude, endPoint.magnitude))
+                if (trans.position != endPoint)
                 {
                     // In FixedUpdate deltaTime is the fixed step. With 0.02 s, speed_Move 2 and
                     // distance 4, the fraction is 1.2 / 8 = 0.15 of the gap. It grows as the gap
@@ -387,7 +388,9 @@ public class PlayerView : cfxNotificationIntegratedReceiver
 
                 gameView.gameManager.SetEndgame();
 
-                StopCoroutine(IEOpenShield());
+                // Deactivating the hero below stops the shield timer, so the shield ends here.
+                isShield = false;
+                eff_khienbaove.SetActive(false);
 
                 ControllerEff(false, false, false, false);
                 gameObject.SetActive(false);
@@ -404,6 +407,7 @@ public class PlayerView : cfxNotificationIntegratedReceiver
                 {
                     _effHit = ObjectPoolExtensions.Spawn(gameView.actionSkill.lstEffHit_Goku[0], point);
                 }
+                StartCoroutine(IEDestroyEffHit(_effHit));
 
                 // Hit sounds stay silent while the hero is in a special skill.
                 if (!isSpecialSkill)

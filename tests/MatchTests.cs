@@ -92,7 +92,9 @@ public class MatchTests : GameTest
         Assert.Equal("(0.83, 2.50, 0.00)", Show("PlayerView.trans.position"));
         Run("touch 640 100", "wait 0.5", "touch 1200 310", "wait 0.5", "touch 1200 100", "wait 0.5");
         Assert.Equal("(0.83, 2.50, 0.00)", Show("PlayerView.trans.position"));
-        Run("touch 300 100", "wait 1", "release", "wait 0.5");
+        // A second finger by the hero lifts; the first one leads again.
+        Input.SetTouches(new Vector2(300, 100), new Vector2(700, 540));
+        Run("wait 0.1", "touch 300 100", "wait 1", "release", "wait 0.5");
         Assert.Equal("(-4.72, -3.61, 0.00)", Show("PlayerView.trans.position"));
         Run("touch 1100 360", "wait 1.5");
         Assert.Equal(View.xMax, View.thePlayer.transform.position.x);
@@ -226,6 +228,7 @@ public class MatchTests : GameTest
         Strike();
         Run("wait 3");
         Assert.Equal(health, View.Health);
+        Assert.DoesNotContain(PlayerLoop.FindAll<Transform>(), t => t.name == "hit_0(Clone)" && t.gameObject.activeSelf);
     }
 
     [Fact]
@@ -271,7 +274,7 @@ public class MatchTests : GameTest
         Assert.Equal("True", Show("GameManager.isEndGame"));
         Assert.Equal("2", Show("FormTitle.idTitle"));
         Run("wait 1.5");
-        Assert.InRange(Time.timeScale, 1, 1.1f);
+        Assert.Equal(1, Time.timeScale);
         Assert.Equal(new Vector3(0, 0, -10), Camera.main.transform.position);
         Assert.Equal("False", Show("GameManager.isWin"));
     }
@@ -295,5 +298,37 @@ public class MatchTests : GameTest
         Run("wait 1");
         Assert.Equal("YOU WIN", Show("FormTitle.txt_Title"));
         Assert.Equal("True", Show("GameManager.isWin"));
+    }
+
+    [Fact]
+    public void SkillsWithoutATargetOrADamageComponentStillLeaveTheScene()
+    {
+        Play();
+        Run("wait 4");
+        ActionSkill skill = Get<ActionSkill>();
+        GameObject bare = new GameObject("bare");
+        bare.tag = "enemy_skillsingle";
+        skill.lstSkillEnemy1[0] = PlayerLoop.Prefab(bare);
+        skill.ActionSkillBoss(0, 0, Vector3.zero, 0.5f, 1, Get<EnemyView>());
+        while (!Get<GameManager>().isEndGame)
+            foreach (EnemyView e in PlayerLoop.FindAll<EnemyView>().Where(e => e.Health > 0)) e.TakeDamage(e.Health);
+        Object.Instantiate(skill.lstSkillSongoku[2]);
+        Object.Instantiate(skill.lstSkillSongoku[4]);
+        Run("wait 3");
+        Assert.Empty(PlayerLoop.FindAll<FinalSkill>());
+        Assert.Empty(PlayerLoop.FindAll<DragonSingleSkill>());
+        Assert.DoesNotContain(PlayerLoop.FindAll<Transform>(), t => t.name == "bare(Clone)");
+    }
+
+    [Fact]
+    public void BossHealthRisesToTheTopOfItsSegment()
+    {
+        Play();
+        GameManager game = Get<GameManager>();
+        game.countPercent_HealthEN = 4;
+        View.MaxHealthEnemy = 1000;
+        View.HealthEnemy = 600;
+        game.SetPercentBoss();
+        Assert.Equal(750, View.HealthEnemy);
     }
 }

@@ -92,11 +92,11 @@ public class MatchTests : GameTest
         Assert.Equal("(0.83, 2.50, 0.00)", Show("PlayerView.trans.position"));
         Run("touch 640 100", "wait 0.5", "touch 1200 310", "wait 0.5", "touch 1200 100", "wait 0.5");
         Assert.Equal("(0.83, 2.50, 0.00)", Show("PlayerView.trans.position"));
-        // A second finger by the hero lifts; the first one leads again.
-        Input.SetTouches(new Vector2(300, 100), new Vector2(700, 540));
-        Run("wait 0.1", "touch 300 100", "wait 1", "release", "wait 0.5");
+        Run("touch 300 100", "wait 1", "release", "wait 0.5");
         Assert.Equal("(-4.72, -3.61, 0.00)", Show("PlayerView.trans.position"));
-        Run("touch 1100 360", "wait 1.5");
+        // Two fingers, then one only, in the right strip: that one leads.
+        Input.SetTouches(new Vector2(300, 100), new Vector2(700, 540));
+        Run("wait 0.1", "touch 1100 360", "wait 1.5");
         Assert.Equal(View.xMax, View.thePlayer.transform.position.x);
         Assert.Equal(1.89f, View.xMax, 2);
     }

@@ -504,7 +504,7 @@ public class PlayerView : cfxNotificationIntegratedReceiver
             // decDameBoss, e.g. 50 × 0.01 × 100 × 1 = 50.
             if (coll.gameObject.name.Contains("dragon2_gokuboss"))
             {
-                if (gameView.obj_LstEnemy.transform.GetChild(0) != null)
+                if (gameView.obj_LstEnemy.transform.childCount > 0)
                 {
                     _dame = gameView.EN_dameSkill2 * 0.01f * gameView.obj_LstEnemy.transform.GetChild(0).GetComponent<EnemyView>().Mana * CC_Interface.Current.decDameBoss;
                 }

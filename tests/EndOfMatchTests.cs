@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// J8, J28, J33: the match's end, its result and rewards, the revive, keeping the level after a loss.
+/// The match's end, its result and rewards, the revive, keeping the level after a loss.
 /// </summary>
 public class EndOfMatchTests : GameTest
 {

@@ -1,7 +1,7 @@
 using Xunit;
 
 /// <summary>
-/// J1: the launch loads the save, a new user's purse or what was earned.
+/// The launch loads the save, a new user's purse or what was earned.
 /// </summary>
 public class LaunchTests : GameTest
 {

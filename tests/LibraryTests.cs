@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// J36 and J31's HP bar: the library and data API, no game launched.
+/// The library and data API and the HP bar, no game launched.
 /// </summary>
 public class LibraryTests
 {

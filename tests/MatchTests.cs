@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// J26, J27, J29-J32: a match's start, moving by touch, the guide, hero skills, enemy attacks, hits, pick-ups and HUD.
+/// A match's start, moving by touch, the guide, hero skills, enemy attacks, hits, pick-ups and HUD.
 /// </summary>
 public class MatchTests : GameTest
 {

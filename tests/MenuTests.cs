@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// J2-J4, J17, J22, J23, J25: the title menu, news page, home and tab bar, Back, settings, the guide, dialogs, loading, leaderboard.
+/// The title menu, news page, home and tab bar, Back, settings, the guide, dialogs, loading, leaderboard.
 /// </summary>
 public class MenuTests : GameTest
 {

@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// J34, J35: the rock-paper-scissors mini-game, the FPS overlay.
+/// The rock-paper-scissors mini-game, the FPS overlay.
 /// </summary>
 public class MiniGameTests : GameTest
 {

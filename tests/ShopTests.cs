@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// J9-J16: purchases, boosters for gems, shop and free-coin videos, like/rate, bundle offers, the hero sale.
+/// Purchases, boosters for gems, shop and free-coin videos, like/rate, bundle offers, the hero sale.
 /// </summary>
 public class ShopTests : GameTest
 {

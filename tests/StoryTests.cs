@@ -6,7 +6,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// J5-J7: the story map and stage popup, boosters from the guide, the doubled reward.
+/// The story map and stage popup, boosters from the guide, the doubled reward.
 /// </summary>
 public class StoryTests : GameTest
 {

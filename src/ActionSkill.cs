@@ -52,7 +52,7 @@ public class ActionSkill : MonoBehaviour {
 		{
 		case 0:
 			
-			obj = (GameObject)Instantiate(lstSkillKidGoku[indexSkill]);
+			obj = Instantiate(lstSkillKidGoku[indexSkill]);
 			obj.transform.position = posStart;
 			break;
 		case 1:
@@ -123,18 +123,18 @@ public class ActionSkill : MonoBehaviour {
 		while (count < countAction) {
 			switch (idHero) {
 			case 0:
-				obj = (GameObject)Instantiate (lstSkillKidGoku [indexSkill]);
+				obj = Instantiate (lstSkillKidGoku [indexSkill]);
 				obj.transform.position = posStart;
 				break;
 			case 1:
 
-				obj = (GameObject)Instantiate (lstSkillSongoku [indexSkill], posStart, Quaternion.identity);
+				obj = Instantiate (lstSkillSongoku [indexSkill], posStart, Quaternion.identity);
 				obj.transform.rotation = Quaternion.Euler (0f, 0f, angle);
 
 				break;
 			case 2:
 
-				obj = (GameObject)Instantiate (lstSkillVegeta [indexSkill], posStart, Quaternion.identity);
+				obj = Instantiate (lstSkillVegeta [indexSkill], posStart, Quaternion.identity);
 				obj.transform.rotation = Quaternion.Euler (0f, 0f, angle);
 
 				break;
@@ -186,7 +186,7 @@ public class ActionSkill : MonoBehaviour {
 	{
 		while (count < countAction) {
 			if (index != 2) {
-				obj = (GameObject)Instantiate (lst [index], posStart, Quaternion.identity);
+				obj = Instantiate (lst [index], posStart, Quaternion.identity);
 			} else {
 				obj = ObjectPoolExtensions.Spawn (lst[index], posStart);
 			}
@@ -246,8 +246,7 @@ public class ActionSkill : MonoBehaviour {
 		int count = 0;
 
 		while (count < maxSkill) {
-			GameObject Obj_skill = null;
-			Obj_skill = (GameObject)Instantiate(lstSkillEnemy1[indexSkill]);
+			GameObject Obj_skill = Instantiate(lstSkillEnemy1[indexSkill]);
 			// Percent of the enemy's mana scaled by decDameBoss. Example: 20 × 0.01 × 500 × 1 =
 			// 100.
 			float dameHit2 = gameView.EN_dameSkill2 * 0.01f * eneView.Mana * CC_Interface.Current.decDameBoss;
@@ -268,14 +267,14 @@ public class ActionSkill : MonoBehaviour {
 	/// </summary>
 	public void ActionSkill_BossPoints(int indexSkill, Vector3 posSkill1, Vector3 posSkill2, EnemyView eneView)
 	{
-		GameObject objSkill1 = (GameObject)Instantiate (lstSkillEnemy1[indexSkill], posSkill1, Quaternion.identity);
+		GameObject objSkill1 = Instantiate (lstSkillEnemy1[indexSkill], posSkill1, Quaternion.identity);
 		IGetDamages dame1 = objSkill1.GetComponent<IGetDamages> ();
 		float dameHit2 = gameView.EN_dameSkill3 * 0.01f * eneView.Mana * CC_Interface.Current.decDameBoss;
 		if (dame1 != null) {
 			dame1.GetDame (dameHit2);
 		}
 
-		GameObject objSkill2 = (GameObject)Instantiate (lstSkillEnemy1[indexSkill], posSkill2, Quaternion.identity);
+		GameObject objSkill2 = Instantiate (lstSkillEnemy1[indexSkill], posSkill2, Quaternion.identity);
 		IGetDamages dame2 = objSkill2.GetComponent<IGetDamages> ();
 		if (dame2 != null) {
 			dame2.GetDame (dameHit2);
@@ -287,10 +286,7 @@ public class ActionSkill : MonoBehaviour {
 
 	public void ActionSkillBoss(int idEnemy ,int indexSkill, Vector3 posStart, float timeDir, float countAction, EnemyView eneView)
 	{
-		int count = 0;
-		GameObject obj = null;
-
-			obj = (GameObject)Instantiate (lstSkillEnemy1 [indexSkill]);
+		GameObject obj = Instantiate (lstSkillEnemy1 [indexSkill]);
 			obj.transform.position = posStart;
 
 			IGetDamages dame = obj.GetComponent<IGetDamages> ();

@@ -245,7 +245,7 @@ public class FormTab : FormBase
                             uimanager.formShop.Close();
                         }
 
-                        uimanager.formcoins.currentTabIndex = 2;
+                        uimanager.formcoins.currentTabIndex = (int)eTabIndex.Right;
                         uimanager.formcoins.Open();
                         break;
                     case 3:
@@ -296,28 +296,28 @@ public class FormTab : FormBase
                         // 4. An unticked booster shows the full amount owned.
                         if (uimanager.formStoryPlay.popupLevel.IsCheckBooster1)
                         {
-                            if (uimanager.formStoryPlay.popupLevel.numberOfBooster1 < (int)configManager.AmountOfBooster1 - 1)
+                            if (uimanager.formStoryPlay.popupLevel.numberOfBooster1 < configManager.AmountOfBooster1 - 1)
                             {
-                                uimanager.formStoryPlay.popupLevel.numberOfBooster1 = (int)configManager.AmountOfBooster1 - 1;
+                                uimanager.formStoryPlay.popupLevel.numberOfBooster1 = configManager.AmountOfBooster1 - 1;
                                 uimanager.formStoryPlay.popupLevel.txt_IndexBooster1.text = string.Empty + uimanager.formStoryPlay.popupLevel.numberOfBooster1;
                             }
                         }
                         else
                         {
-                            uimanager.formStoryPlay.popupLevel.numberOfBooster1 = (int)configManager.AmountOfBooster1;
+                            uimanager.formStoryPlay.popupLevel.numberOfBooster1 = configManager.AmountOfBooster1;
                             uimanager.formStoryPlay.popupLevel.txt_IndexBooster1.text = string.Empty + uimanager.formStoryPlay.popupLevel.numberOfBooster1;
                         }
                         if (uimanager.formStoryPlay.popupLevel.IsCheckBooster2)
                         {
-                            if (uimanager.formStoryPlay.popupLevel.numberOfBooster2 < (int)configManager.AmountOfBooster2 - 1)
+                            if (uimanager.formStoryPlay.popupLevel.numberOfBooster2 < configManager.AmountOfBooster2 - 1)
                             {
-                                uimanager.formStoryPlay.popupLevel.numberOfBooster2 = (int)configManager.AmountOfBooster2 - 1;
+                                uimanager.formStoryPlay.popupLevel.numberOfBooster2 = configManager.AmountOfBooster2 - 1;
                                 uimanager.formStoryPlay.popupLevel.txt_IndexBooster2.text = string.Empty + uimanager.formStoryPlay.popupLevel.numberOfBooster2;
                             }
                         }
                         else
                         {
-                            uimanager.formStoryPlay.popupLevel.numberOfBooster2 = (int)configManager.AmountOfBooster2;
+                            uimanager.formStoryPlay.popupLevel.numberOfBooster2 = configManager.AmountOfBooster2;
                             uimanager.formStoryPlay.popupLevel.txt_IndexBooster2.text = string.Empty + uimanager.formStoryPlay.popupLevel.numberOfBooster2;
                         }
                         uimanager.formStoryPlay.popupLevel.Open();
@@ -375,7 +375,7 @@ public class FormTab : FormBase
             // While the wheel spins, the whole request is dropped before any form is closed.
             if (uimanager.formluckyWheel.isOpened && uimanager.formluckyWheel.isPlaying) return;
             uimanager.formcoins.indexOpenTab = id;
-            uimanager.formcoins.currentTabIndex = 2;
+            uimanager.formcoins.currentTabIndex = (int)eTabIndex.Right;
             {
                 if (uimanager.formHome.isOpened)
                 {

@@ -240,41 +240,40 @@ public class GameManager : cfxNotificationIntegratedReceiver
 
 	public void AddCoin(int coins)
 	{
-		int coinsCurrent = configManager.Gold;
 		configManager.Gold += coins;
 	}
 
 	public void SetPercentBoss()
 	{
-		// a is the size of one health segment. With MaxHealthEnemy 1000 and countPercent_HealthEN
-		// 4, a is 250. If countPercent_HealthEN is zero, a becomes infinity, because the float
-		// division gives no error.
-		float a = gameView.MaxHealthEnemy / countPercent_HealthEN;
+		// With MaxHealthEnemy 1000 and countPercent_HealthEN 4, segmentSize is 250. If
+		// countPercent_HealthEN is zero, segmentSize becomes infinity, because the float division
+		// gives no error.
+		float segmentSize = gameView.MaxHealthEnemy / countPercent_HealthEN;
 		// temp is what is left over inside the current segment. For health 600 with a segment of
 		// 250, temp is 100.
-		float temp = gameView.HealthEnemy % a;
+		float temp = gameView.HealthEnemy % segmentSize;
 
-		if (gameView.HealthEnemy >= a)
+		if (gameView.HealthEnemy >= segmentSize)
 		{
 			if (temp != 0)
 			{
 				// Health rises to the top of its segment: 600 becomes 250 * 3 = 750.
-				temp = (int)(gameView.HealthEnemy / a) + 1;
-				gameView.HealthEnemy = a * (temp);
+				temp = (int)(gameView.HealthEnemy / segmentSize) + 1;
+				gameView.HealthEnemy = segmentSize * (temp);
 			}
 			else
 			{
 				// At an exact boundary, health moves up one segment, but only while below the top
 				// segment. 500 becomes 750, but 750 stays 750 when countPercent_HealthEN is 4.
-				float b = (gameView.HealthEnemy / a);
+				float segments = (gameView.HealthEnemy / segmentSize);
 
-				if(b < countPercent_HealthEN - 1){
-					gameView.HealthEnemy = a * (b +  1);
+				if(segments < countPercent_HealthEN - 1){
+					gameView.HealthEnemy = segmentSize * (segments +  1);
 				}
 			}
 		}
 		else
-			gameView.HealthEnemy = a;
+			gameView.HealthEnemy = segmentSize;
 	}
 
 	/// <summary>
@@ -431,7 +430,7 @@ public class GameManager : cfxNotificationIntegratedReceiver
 		if (gameView.playerView.isTransform && gameView.playerView.levelTransform > 0) {
 			gameView.playerView.isTransform = false;
 		}
-		GameObject obj = Instantiate (gameView.playerView.actionSkill.eff_transformKid, gameView.playerView.posCenterHand.transform.position, Quaternion.identity) as GameObject;
+		GameObject obj = Instantiate (gameView.playerView.actionSkill.eff_transformKid, gameView.playerView.posCenterHand.transform.position, Quaternion.identity);
 		StartCoroutine (DelayActive ());
 		Destroy (obj, 2f);
 	}
@@ -492,7 +491,7 @@ public class GameManager : cfxNotificationIntegratedReceiver
 			}
 
 		}
-		int a = 0;
+		int goldStart = 0;
 		int levelCheck = 0;
 		if (isWin == false) {
 			formEndGame.obj_frameLose.SetActive (true);
@@ -505,10 +504,9 @@ public class GameManager : cfxNotificationIntegratedReceiver
 			}
 			configManager.checkMatchLose += 1;
 
-			// a is the starting value of the gold count-up, 10 below the total, so the animation
-			// runs for 10 steps.
+			// The gold count-up starts 10 below the total, so the animation runs for 10 steps.
 			if (goldEarns + goldLevel >= 10) {
-				a = goldEarns + goldLevel - 10;
+				goldStart = goldEarns + goldLevel - 10;
 			}
 
 
@@ -534,8 +532,8 @@ public class GameManager : cfxNotificationIntegratedReceiver
 			// Only winning the highest unlocked level raises the cap. Hero 1 tops out at 99 and
 			// the others at 82, after which a completion flag is set instead.
 			if (configManager.LevelSelected == levelCheck) {
-				int a1 = (configManager.IndexHero == 1) ? 99 : 82;
-				if (levelCheck < a1) {
+				int levelCap = (configManager.IndexHero == 1) ? 99 : 82;
+				if (levelCheck < levelCap) {
 					levelCheck += 1;
 					PlayerPrefs.SetInt ("levelmax" + configManager.IndexHero, levelCheck);
 					configManager.LevelMax = levelCheck;
@@ -633,7 +631,7 @@ public class GameManager : cfxNotificationIntegratedReceiver
 				DataManager.SetLevelCharacter (2, 1);
 				formUnlockVegeta.Open ();
 			}
-			a = goldEarns + goldLevel - 10;
+			goldStart = goldEarns + goldLevel - 10;
 			if (PlayerPrefs.GetInt ("firstMatchBonus_" + configManager.IndexHero + "_level_" + configManager.LevelSelected +"", 0) == 0) {
 				lstBonus [0].gameObject.SetActive (true);
 				lstBonus[1].gameObject.SetActive (true);
@@ -724,7 +722,7 @@ public class GameManager : cfxNotificationIntegratedReceiver
 		CheckSaleTransforms ();
 		formEndGame.Open ();
 		formEndGame.ShowReward ();
-		StartCoroutine (IEIncCoins (goldEarns + goldLevel, a, formEndGame.txt_GoldTotal, 0.1f));
+		StartCoroutine (IEIncCoins (goldEarns + goldLevel, goldStart, formEndGame.txt_GoldTotal, 0.1f));
 		// Auto-doubles when the double purchase is owned and not yet applied this screen, or when
 		// a double reward is already flagged.
 		if (PlayerPrefs.GetInt ("iap_double", 0) == 1 && formEndGame.img_chugnnhan.gameObject.activeInHierarchy == false || configManager.isDoubleRewarded) {

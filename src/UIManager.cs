@@ -178,7 +178,7 @@ public class UIManager : MonoBehaviour
     /// </summary>
     public void OpenShopCoins()
     {
-        formcoins.currentTabIndex = 2;
+        formcoins.currentTabIndex = (int)eTabIndex.Right;
         formcoins._selectedTabIndex = 12;
         formcoins.Open();
     }

@@ -472,18 +472,16 @@ public class ConfigManager : MonoBehaviour
 		// the hero back through DataManager. This must run before LevelMax, whose key includes
 		// IndexHero.
 		if(PlayerPrefs.GetInt("isFirstLoad", 0) == 0) {
-			string content = string.Empty;
 			TextAsset mytxtData = Resources.Load ("datagame") as TextAsset;
-			content = mytxtData.ToString ();
-			jsonvale = JsonMapper.ToObject (content);
+			jsonvale = JsonMapper.ToObject (mytxtData.ToString ());
 				
 			SetDataChar(1,1,1);
 			PlayerPrefs.SetInt("isFirstLoad", 1);
 		} else {
 			GetDataChar ();
 		}
-		// The lose counter is zeroed here, before line 470 reads it, so it starts from 0 whenever
-		// LoadSceneManager.current is null at start-up.
+		// The lose counter is zeroed here, before CountMatchLose reads it below, so it starts from
+		// 0 whenever LoadSceneManager.current is null at start-up.
 		if (LoadSceneManager.current == null) {
 			PlayerPrefs.SetInt ("countmatchlose", 0);
 		}

@@ -23,9 +23,9 @@ public class DragonSingleSkill : MonoBehaviour
 		transform.localEulerAngles = new Vector3(0,0,angle);
 
 		// Random start height for the dragon.
-		float dir = Random.Range(4,-4);
+		float startY = Random.Range(4,-4);
 		float x_wall = Camera.main.transform.position.x - 3f;
-		transform.DOMove(new Vector2(x_wall, dir),time_StartMove).SetEase(Ease.Linear).OnComplete(delegate
+		transform.DOMove(new Vector2(x_wall, startY),time_StartMove).SetEase(Ease.Linear).OnComplete(delegate
 		{
 			StartCoroutine(StartFight());
 		});

@@ -166,8 +166,8 @@ public class DragonSkillShot : MonoBehaviour
 
 		target = posNew;
 		// Duration scales with distance so speed is constant: 20 units at 0.05 s each takes 1 s.
-		float dir = Vector3.Distance (trans.position, target);
-		trans.DOMove(target,timeMoveDir*dir)
+		float distance = Vector3.Distance (trans.position, target);
+		trans.DOMove(target,timeMoveDir*distance)
 			.SetEase (Ease.Linear)
 			.OnComplete (delegate {
 				Destroy (this.gameObject);

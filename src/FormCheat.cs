@@ -48,19 +48,19 @@ public class FormCheat : FormBase
         
         if (ip_LevelGoku.text != string.Empty && ip_LevelGoku.text != "0")
         {
-            int lv = Core.Util.Utils.GetInt(ip_LevelGoku.text.ToString());
+            int lv = Core.Util.Utils.GetInt(ip_LevelGoku.text);
             configManager.LevelMax = lv;
         }
 
         if (ip_Coins.text != string.Empty && ip_Coins.text != "0")
         {
-            int gold = Core.Util.Utils.GetInt(ip_Coins.text.ToString());
+            int gold = Core.Util.Utils.GetInt(ip_Coins.text);
             configManager.Gold = gold;
         }
 
         if(ip_transGoku.text != string.Empty && ip_transGoku.text != "0")
         {
-            int transGoku = Core.Util.Utils.GetInt(ip_transGoku.text.ToString());
+            int transGoku = Core.Util.Utils.GetInt(ip_transGoku.text);
             if (transGoku > configManager.LvChar)
             {
                 configManager.LvChar = transGoku;
@@ -69,7 +69,7 @@ public class FormCheat : FormBase
 
         if (ip_beans.text != string.Empty && ip_beans.text != "0")
         {
-            int beans = Core.Util.Utils.GetInt(ip_beans.text.ToString());
+            int beans = Core.Util.Utils.GetInt(ip_beans.text);
             int beanGlobal = PlayerPrefs.GetInt("beans", 0);
             if (beans > beanGlobal)
             {

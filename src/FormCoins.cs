@@ -237,16 +237,16 @@ public class FormCoins : FormBase
         }
     }
 
-    int minutes1;
-    int seconds1;
+    int beanMinutes;
+    int beanSeconds;
 
-    int minutes2;
+    int coinMinutes;
 
-    int seconds2;
+    int coinSeconds;
 
-    int minutes3;
+    int gemMinutes;
 
-    int seconds3;
+    int gemSeconds;
 
     private void Update()
     {
@@ -256,10 +256,10 @@ public class FormCoins : FormBase
             obj_timewatchVideo_bean.SetActive(true);
             countdowntime_Video_Beans -= Time.deltaTime;
 
-            minutes1 = ((int)(countdowntime_Video_Beans / 60) % 60);
-            seconds1 = (int)countdowntime_Video_Beans % 60;
+            beanMinutes = ((int)(countdowntime_Video_Beans / 60) % 60);
+            beanSeconds = (int)countdowntime_Video_Beans % 60;
 
-            txt_TimeBean.text = "" + string.Format("{0}:{1:D2}:{2:D2}", 00, minutes1, seconds1);
+            txt_TimeBean.text = "" + string.Format("{0}:{1:D2}:{2:D2}", 00, beanMinutes, beanSeconds);
         }
         else
         {
@@ -275,10 +275,10 @@ public class FormCoins : FormBase
             obj_timeWatchVideo_coin.SetActive(true);
             countdowntime_Video -= Time.deltaTime;
 
-            minutes2 = ((int)(countdowntime_Video / 60) % 60);
-            seconds2 = (int)countdowntime_Video % 60;
+            coinMinutes = ((int)(countdowntime_Video / 60) % 60);
+            coinSeconds = (int)countdowntime_Video % 60;
 
-            txt_TimeCoin.text = "" + string.Format("{0}:{1:D2}:{2:D2}", 00, minutes2, seconds2);
+            txt_TimeCoin.text = "" + string.Format("{0}:{1:D2}:{2:D2}", 00, coinMinutes, coinSeconds);
         }
         else
         {
@@ -293,10 +293,10 @@ public class FormCoins : FormBase
             obj_TimeWatchVideo_Gem.SetActive(true);
             countdownTime_Video_Gems -= Time.deltaTime;
 
-            minutes3 = ((int)(countdownTime_Video_Gems / 60) % 60);
-            seconds3 = (int)countdownTime_Video_Gems % 60;
+            gemMinutes = ((int)(countdownTime_Video_Gems / 60) % 60);
+            gemSeconds = (int)countdownTime_Video_Gems % 60;
 
-            txt_TimeGems.text = "" + string.Format("{0}:{1:D2}:{2:D2}", 00, minutes3, seconds3);
+            txt_TimeGems.text = "" + string.Format("{0}:{1:D2}:{2:D2}", 00, gemMinutes, gemSeconds);
         }
         else
         {
@@ -387,10 +387,10 @@ public class FormCoins : FormBase
             if (i == index)
             {
                 tabs[i].overrideSprite = sprTabs_Select[i];
-                lstScrolls[i].gameObject.SetActive(true);
+                lstScrolls[i].SetActive(true);
             }else{
                 tabs[i].overrideSprite = sprTabs_NotSelect[i];
-                lstScrolls[i].gameObject.SetActive(false);
+                lstScrolls[i].SetActive(false);
             }
 
         }
@@ -438,7 +438,7 @@ public class FormCoins : FormBase
 
         for (int i = 0; i < lstScrolls.Length; i++)
         {
-            lstScrolls[i].gameObject.SetActive(false);
+            lstScrolls[i].SetActive(false);
         }
         base.Close();
     }

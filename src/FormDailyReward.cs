@@ -29,8 +29,7 @@ public class FormDailyReward : FormBase
     string keyTimeDaily = "timedaily";
     GameObject Item(int index)
     {
-        GameObject obj = lstItems.transform.GetChild(index).gameObject;
-        return obj;
+        return lstItems.transform.GetChild(index).gameObject;
     }
 
     public override void Open()

@@ -245,8 +245,7 @@ public class FormFreeCoins : FormBase
             countdownTime--;
 
             int hour = countdownTime / 3600;
-            int temp = 0;
-            temp = (countdownTime - hour * 3600);
+            int temp = (countdownTime - hour * 3600);
 
             int minute = temp / 60;
             temp = temp - minute * 60;
@@ -281,7 +280,7 @@ public class FormFreeCoins : FormBase
             {
                 obj_timeWatchVideo_coin.SetActive(true);
             }
-            txt_TimeCoin.text = strhour + string.Empty + strminute + string.Empty + strsecond;
+            txt_TimeCoin.text = strhour + strminute + strsecond;
         }
 
         // Clearing the saved key and hiding the label together re-enable WatchVideo.
@@ -301,8 +300,7 @@ public class FormFreeCoins : FormBase
             countdownTime_gem--;
 
             int hour = countdownTime_gem / 3600;
-            int temp = 0;
-            temp = (countdownTime_gem - hour * 3600);
+            int temp = (countdownTime_gem - hour * 3600);
 
             int minute = temp / 60;
             temp = temp - minute * 60;
@@ -337,7 +335,7 @@ public class FormFreeCoins : FormBase
             {
                 obj_timeWatchVideo_gem.SetActive(true);
             }
-            txt_TimeGem.text = strhour_Gem + string.Empty + strminute_Gem + string.Empty + strsecond_Gem;
+            txt_TimeGem.text = strhour_Gem + strminute_Gem + strsecond_Gem;
         }
         countdownTime_gem = 0;
         PlayerPrefs.SetString(keyData_videoGem, string.Empty);

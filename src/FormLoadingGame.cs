@@ -48,16 +48,16 @@ public class FormLoadingGame : FormBase
         switch (numdot)
         {
             case 0:
-                txt_Dot.GetComponent<Text>().text = "LOADING";
+                txt_Dot.text = "LOADING";
                 break;
             case 1:
-                txt_Dot.GetComponent<Text>().text = "LOADING.";
+                txt_Dot.text = "LOADING.";
                 break;
             case 2:
-                txt_Dot.GetComponent<Text>().text = "LOADING..";
+                txt_Dot.text = "LOADING..";
                 break;
             case 3:
-                txt_Dot.GetComponent<Text>().text = "LOADING...";
+                txt_Dot.text = "LOADING...";
                 break;
             default:
                 break;

@@ -17,11 +17,11 @@ public class MultiKeyDictionary<T1, T2, T3> : Dictionary<T1, Dictionary<T2, T3>>
               this.Add(key, new Dictionary<T2, T3>());
             }
 
-            Dictionary<T2, T3> _newValue;
+            Dictionary<T2, T3> inner;
 
-            this.TryGetValue(key, out _newValue);
+            this.TryGetValue(key, out inner);
 
-            return _newValue;
+            return inner;
         }
         
     }
@@ -32,16 +32,16 @@ public class MultiKeyDictionary<T1, T2, T3> : Dictionary<T1, Dictionary<T2, T3>>
     /// </summary>
     public bool ContainsKey(T1 key1, T2 key2)
     {
-            Dictionary<T2, T3> _outer;
+            Dictionary<T2, T3> inner;
 
-            this.TryGetValue(key1, out _outer);
+            this.TryGetValue(key1, out inner);
 
-            if (_outer == null)
+            if (inner == null)
             {
                 return false;
             }
 
-            return _outer.ContainsKey(key2);
+            return inner.ContainsKey(key2);
 
 
     }

@@ -96,14 +96,14 @@ public class PlayerView : cfxNotificationIntegratedReceiver
 
         StartCoroutine(MoveOnStartPos());
 
-        // A keeps touches in the rightmost 7 units of the screen from being move targets; B marks
-        // a 3-unit strip above the bottom edge.
-        float intializeA = 7f;
-        float intializeB = 3f;
+        // The right strip keeps touches in the rightmost 7 units of the screen from being move
+        // targets; the bottom strip is 3 units above the bottom edge.
+        float rightStripWidth = 7f;
+        float bottomStripHeight = 3f;
 
         // gan bien wall
-        WallR = Camera.main.transform.position.x + CameraShake.CAMERA_WIDTH / 2 - intializeA;
-        WallBottom = Camera.main.transform.position.y - CameraShake.CAMERA_HEIGHT / 2 + intializeB;
+        WallR = Camera.main.transform.position.x + CameraShake.CAMERA_WIDTH / 2 - rightStripWidth;
+        WallBottom = Camera.main.transform.position.y - CameraShake.CAMERA_HEIGHT / 2 + bottomStripHeight;
 
         // With WallBottom this blocks the bottom-right corner: a touch below WallBottom and right
         // of camera x - 2.3 ends the whole step without moving.
@@ -255,7 +255,7 @@ public class PlayerView : cfxNotificationIntegratedReceiver
     /// </summary>
     public int AngleSkill()
     {
-        int _pos = 0;
+        int angle = 0;
 
         int indexCountChild = gameView.obj_LstEnemy.transform.childCount;
         int indexChildLast = gameView.obj_LstEnemy.transform.GetChild(indexCountChild - 1).GetComponent<EnemyView>().indexPosChange;
@@ -264,11 +264,11 @@ public class PlayerView : cfxNotificationIntegratedReceiver
             int _indexTemp = gameView.indexPosPlayer - indexChildLast;
             if (_indexTemp == 2)
             {
-                _pos = -30;
+                angle = -30;
             }
             else
             {
-                _pos = -15;
+                angle = -15;
             }
         }
         else if (gameView.indexPosPlayer < indexChildLast)
@@ -276,18 +276,18 @@ public class PlayerView : cfxNotificationIntegratedReceiver
             int _indexTemp = indexChildLast - gameView.indexPosPlayer;
             if (_indexTemp == 2)
             {
-                _pos = 30;
+                angle = 30;
             }
             else
             {
-                _pos = 15;
+                angle = 15;
             }
         }
         else
         {
-            _pos = 0;
+            angle = 0;
         }
-        return _pos;
+        return angle;
     }
 
     public void Block(int stt)

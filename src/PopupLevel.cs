@@ -454,20 +454,20 @@ public class PopupLevel : PopupBase
 
         // Base coins are a random 180..199 scaled by ten percent per level above the first; at
         // level 11 a roll of 190 gives 190 * 2.0 = 380.
-        int _rewardCoin3 =
+        int rewardCoinPerEnemy =
             (int) (Random.Range(180, 200) *
                    (1 + (levelCurrent - 1) * 0.1f));
         // A level at or below LevelMax has been reached before, so it pays less: fifty coins fewer
-        // for each level of distance, capped at 150. With LevelMax 10 and level 9 (index 8), a is
-        // 2 and 100 coins are taken off.
+        // for each level of distance, capped at 150. With LevelMax 10 and level 9 (index 8),
+        // levelsBelowMax is 2 and 100 coins are taken off.
         if (configManager.LevelMax >= levelCurrent - 1)
         {
-            int a = configManager.LevelMax - (levelCurrent - 1);
-            _rewardCoin3 = a < 3 ? _rewardCoin3 - a * 50 : _rewardCoin3 - 150;
+            int levelsBelowMax = configManager.LevelMax - (levelCurrent - 1);
+            rewardCoinPerEnemy = levelsBelowMax < 3 ? rewardCoinPerEnemy - levelsBelowMax * 50 : rewardCoinPerEnemy - 150;
         }
 
         // The total coin reward is the per-enemy amount times the number of enemies set above.
-        configManager.rewardCoin = _rewardCoin3 * countBoss;
+        configManager.rewardCoin = rewardCoinPerEnemy * countBoss;
         rewardBonus = _rewardBonus;
         // The bonus string holds five dash-separated integers in this order: gem, booster 1,
         // booster 2, capsule 1, capsule 2.
@@ -490,7 +490,7 @@ public class PopupLevel : PopupBase
                 0)) == 0)
         {
             img_GiftFirstBonus.gameObject.SetActive(true);
-            img_GiftFirstBonus.GetComponent<Image>().overrideSprite =
+            img_GiftFirstBonus.overrideSprite =
                 firstBonus > 19 ? lst_SprCoinOrGem[0] : lst_SprCoinOrGem[1];
             img_GiftFirstBonus.transform.GetChild(0).GetComponent<Text>().text = "+" + firstBonus;
         }

@@ -103,13 +103,13 @@ public class PopupRemoveDown : PopupBase {
 		}
 		else
 		{
-			var form = UIManager.instance;
-			form.formcoins.indexOpenTab = 1;
-			form.formcoins.currentTabIndex = (int)eTabIndex.Right;
-			form.formcoins._selectedTabIndex = 1;
-			form.formTab.cgForm.blocksRaycasts = true;
-			form.formcoins.Open();
-			form.formStoryPlay.Close();
+			var uiManager = UIManager.instance;
+			uiManager.formcoins.indexOpenTab = 1;
+			uiManager.formcoins.currentTabIndex = (int)eTabIndex.Right;
+			uiManager.formcoins._selectedTabIndex = 1;
+			uiManager.formTab.cgForm.blocksRaycasts = true;
+			uiManager.formcoins.Open();
+			uiManager.formStoryPlay.Close();
 			Close();
 		}
 	}
@@ -135,13 +135,13 @@ public class PopupRemoveDown : PopupBase {
         }
         else
         {
-            var form = UIManager.instance;
-            form.formcoins.indexOpenTab = 0;
-            form.formcoins.currentTabIndex = (int)eTabIndex.Right;
-            form.formcoins._selectedTabIndex = 1;
-            form.formTab.cgForm.blocksRaycasts = true;
-            form.formcoins.Open();
-			form.formStoryPlay.Close();
+            var uiManager = UIManager.instance;
+            uiManager.formcoins.indexOpenTab = 0;
+            uiManager.formcoins.currentTabIndex = (int)eTabIndex.Right;
+            uiManager.formcoins._selectedTabIndex = 1;
+            uiManager.formTab.cgForm.blocksRaycasts = true;
+            uiManager.formcoins.Open();
+			uiManager.formStoryPlay.Close();
 			Close();
         }
     }
